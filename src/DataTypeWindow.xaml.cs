@@ -213,7 +213,7 @@ namespace AnalyzeBin
                         return false;
                     }
                     // 長さチェック(4byte or 8byte以外の場合)
-                    if ((InputType[i].Length < (ulong)EN_SIZE.EN_SIZE_DWORD))
+                    if ((InputType[i].Length < (long)EN_SIZE.EN_SIZE_DWORD))
                     {
                         InputGrid.SelectedIndex = i;
                         InputGrid.Focus();
