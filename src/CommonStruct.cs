@@ -604,10 +604,10 @@ namespace AnalyzeBin
                     }
                     else
                     {
-                        // Big-endian rows reverse the bytes before formatting. Value {0x12, 0x34}
-                        // shows "3412" big-endian and "1234" little-endian, in lowercase with no
-                        // separators.
-                        if (this.Endian == EN_ENDIAN.ENDIAN_BIG)
+                        // Shows the number, as the setter reads it: little-endian rows reverse the
+                        // bytes. Value {0x12, 0x34} shows "3412" little-endian and "1234" big-endian,
+                        // in lowercase with no separators.
+                        if (this.Endian == EN_ENDIAN.ENDIAN_LITTLE)
                         {
                             byte[] retRawData = new byte[this.Value.Length];
                             for (int i = 0; i < this.Value.Length; i++)

@@ -93,6 +93,19 @@ namespace AnalyzeBin
         /// </summary>
         private void OKButton_Click(object sender, RoutedEventArgs e)
         {
+            // A typed name has no size yet: take the named file's size before the checks.
+            try
+            {
+                System.IO.FileInfo fi = new System.IO.FileInfo(GetData().strFileName);
+                _fileSize = fi.Length;
+                LabelFileSize.Content = GetStringFileSize();
+            }
+            catch (Exception)
+            {
+                _fileSize = 0;
+                LabelFileSize.Content = ConstFileSize;
+            }
+
             if(GetData().strFileName == "")  // ファイルを空白にした場合
             {
                 ComboFileName.Focus();

@@ -1,7 +1,8 @@
 // Stand-in for the Windows API Code Pack's common file dialogs (no NuGet package of it is served
 // here). Only the members AnalyzeBin calls; ShowDialog hands on to WPF's own Microsoft.Win32 file
-// dialogs, which cannot show the custom controls, so a combo box keeps the index its caller set.
+// dialogs, which cannot show custom controls, so a combo box's items become the file-type list.
 using System.Collections.ObjectModel;
+using System.Linq;
 using Microsoft.WindowsAPICodePack.Dialogs.Controls;
 using Microsoft.WindowsAPICodePack.Shell;
 
@@ -31,9 +32,17 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
             dialog.Title = Title;
             dialog.InitialDirectory = InitialDirectory;
             dialog.FileName = DefaultFileName;
+            CommonFileDialogComboBox comboBox = Controls.OfType<CommonFileDialogComboBox>().FirstOrDefault();
+            if (comboBox != null)
+            {
+                dialog.Filter = string.Join("|", comboBox.Items.Select(item => item.Text + "|*.*"));
+                dialog.FilterIndex = comboBox.SelectedIndex + 1;
+            }
             if (dialog.ShowDialog() != true)
                 return CommonFileDialogResult.Cancel;
             FileName = dialog.FileName;
+            if (comboBox != null)
+                comboBox.SelectedIndex = dialog.FilterIndex - 1;
             return CommonFileDialogResult.Ok;
         }
     }

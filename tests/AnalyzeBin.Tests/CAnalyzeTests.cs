@@ -190,13 +190,28 @@ namespace AnalyzeBin.Tests
             };
             row.Value = w.BinaryValue;
             Assert.Equal("258", row.ValueStr);
+            Assert.Equal("0102", row.ValueHex);
 
             row.ValueHex = "1234";
             long lineMax = 0;
             int colMax = 0;
             binData.SetBinaryArray(row.Value, row.Offset, ref lineMax, ref colMax, true);
             Assert.Equal(new byte[] { 0x12, 0x34 }, binData.GetBinaryValue(1, 2));
+            Assert.Equal("1234", row.ValueHex);
             Assert.Equal("4660", row.ValueStr);
+
+            // Little endian: the Hex cell shows the number too, and typed hex reads back unchanged.
+            CStructData d = Analyze("BYTE a;\nWORD w;\nDWORD d;", binData).ListC[2];
+            CInformationData little = new CInformationData(d.LineCnt)
+            {
+                DataType = d.DataType, Endian = EN_ENDIAN.ENDIAN_LITTLE, Offset = d.StartIdx, Size = d.Length,
+            };
+            little.Value = d.BinaryValue;
+            Assert.Equal("06050403", little.ValueHex);
+            little.ValueHex = "e8030001";
+            Assert.Equal("e8030001", little.ValueHex);
+            Assert.Equal("3892510721", little.ValueStr);
+            Assert.Equal(new byte[] { 0x01, 0x00, 0x03, 0xe8 }, little.Value);
 
             binData.SetBinaryArray(w.DataType.GetBytesFromDecString("65535", EN_ENDIAN.ENDIAN_BIG), 1, ref lineMax, ref colMax, true);
             Assert.Equal("65535", Value(Analyze("BYTE a;\nWORD w;", binData).ListC[1]));
