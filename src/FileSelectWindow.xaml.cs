@@ -67,12 +67,27 @@ namespace AnalyzeBin
                 {
                     Properties.Settings.Default.SETTING_OPEN_BIN_DIRECTORY = System.IO.Path.GetDirectoryName(flDialog.FileName);
                     GetData().strFileName = flDialog.FileName;
-                    // FileInfo.Length throws if the file is missing. The catch resets the label,
-                    // and _fileSize keeps its previous value.
-                    System.IO.FileInfo fi = new System.IO.FileInfo(GetData().strFileName);
-                    _fileSize = fi.Length;
-                    LabelFileSize.Content = GetStringFileSize();
+                    SetFileSize();
                 }
+            }
+            catch (Exception)
+            {
+                LabelFileSize.Content = ConstFileSize;
+            }
+        }
+
+        /// <summary>
+        /// 選択中のファイルのサイズを取得して表示する
+        /// </summary>
+        private void SetFileSize()
+        {
+            try
+            {
+                // FileInfo.Length throws if the file is missing. The catch resets the label,
+                // and _fileSize keeps its previous value.
+                System.IO.FileInfo fi = new System.IO.FileInfo(GetData().strFileName);
+                _fileSize = fi.Length;
+                LabelFileSize.Content = GetStringFileSize();
             }
             catch (Exception)
             {
@@ -93,18 +108,10 @@ namespace AnalyzeBin
         /// </summary>
         private void OKButton_Click(object sender, RoutedEventArgs e)
         {
-            // A typed name has no size yet: take the named file's size before the checks.
-            try
-            {
-                System.IO.FileInfo fi = new System.IO.FileInfo(GetData().strFileName);
-                _fileSize = fi.Length;
-                LabelFileSize.Content = GetStringFileSize();
-            }
-            catch (Exception)
-            {
-                _fileSize = 0;
-                LabelFileSize.Content = ConstFileSize;
-            }
+            // A typed name has no size yet: take the named file's size before the checks. A
+            // missing file leaves the size 0, not the size of the file chosen before.
+            _fileSize = 0;
+            SetFileSize();
 
             if(GetData().strFileName == "")  // ファイルを空白にした場合
             {
@@ -374,16 +381,7 @@ namespace AnalyzeBin
             {
                 CFileSelect data = GetData();
                 _FileSelect[combo.SelectedIndex].Copy(ref data);
-                try
-                {
-                    System.IO.FileInfo fi = new System.IO.FileInfo(GetData().strFileName);
-                    _fileSize = fi.Length;
-                    LabelFileSize.Content = GetStringFileSize();
-                }
-                catch (Exception)
-                {
-                    LabelFileSize.Content = ConstFileSize;
-                }
+                SetFileSize();
             }
         }
         #endregion
