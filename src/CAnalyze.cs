@@ -1004,7 +1004,7 @@ namespace AnalyzeBin
 							l_cs			= data[arrayCnt].Data[0];
 							for (int arrayCnt2 = 1; arrayCnt2 < data[arrayCnt].Data.Count; ++arrayCnt2)
 							{
-								if (data[arrayCnt].Data[arrayCnt2].Length > l_cs.Length)
+								if (data[arrayCnt].Data[arrayCnt2].Length * data[arrayCnt].Data[arrayCnt2].Arry_size > l_cs.Length * l_cs.Arry_size)
 									l_cs	= data[arrayCnt].Data[arrayCnt2];
 							}
 						}

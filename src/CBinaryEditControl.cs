@@ -651,8 +651,8 @@ namespace AnalyzeBin {
 			}
 			if (endLine > VisibleLastLineIndex) {
 				endLine = VisibleLastLineIndex;
-				// A value of 16 for a clamped end passes the "< 15" checks below as a full line.
-				endCol = 16;
+				// A clamped end is the last text column, 15, which the checks below take as a full line.
+				endCol = 15;
 			}
 			startLine = startLine - VisibleFirstLineIndex;
 			endLine = endLine - VisibleFirstLineIndex;
@@ -1356,7 +1356,7 @@ namespace AnalyzeBin {
 				} else {
 					// One line of overlap is kept between pages.
 					Int64 pageStep = VisibleLinesCount - 1;
-					if ((VisibleFirstLineIndex - pageStep) < 0) {
+					if ((CaretLineIndex - pageStep) < 0) {
 						CaretLineIndex = 0;
 					} else {
 						CaretLineIndex -= pageStep;
@@ -1383,6 +1383,9 @@ namespace AnalyzeBin {
 						CaretColumnIndex = BinaryCaretLastLineColumnMAX;
 					} else {
 						CaretLineIndex += pageStep;
+						if (CaretLineIndex == CaretLineMAX && CaretColumnIndex > BinaryCaretLastLineColumnMAX) {
+							CaretColumnIndex = BinaryCaretLastLineColumnMAX;
+						}
 					}
 				}
 			} else if (e.Key == Key.Delete) {
@@ -1858,6 +1861,9 @@ namespace AnalyzeBin {
 		}
 
 		public void Copy() {
+			if (this.SelectionLength == 0) {
+				return;
+			}
 			Int64 startLine = 0;
 			Int32 startCol = 0;
 			Int64 endLine = 0;
@@ -1880,7 +1886,7 @@ namespace AnalyzeBin {
 			//文字コードに合わせて文字列に変換しコピーする
 			switch (CaracterCode) {
 				case EN_CHARACTER_CODE.EN_UTF8:
-					returnValue.SetData(DataFormats.OemText, Encoding.UTF8.GetString(curBytes));
+					returnValue.SetData(DataFormats.UnicodeText, Encoding.UTF8.GetString(curBytes));
 					break;
 				case EN_CHARACTER_CODE.EN_UTF16:
 					returnValue.SetData(DataFormats.UnicodeText, Encoding.Unicode.GetString(curBytes));
@@ -1905,7 +1911,7 @@ namespace AnalyzeBin {
 					switch (CaracterCode) {
 						case EN_CHARACTER_CODE.EN_UTF8:
 							//文字データの取得
-							pasteClipboard = (String)cd.GetData(DataFormats.OemText);
+							pasteClipboard = (String)cd.GetData(DataFormats.UnicodeText);
 							if (pasteClipboard == null || pasteClipboard == "") {
 								return;
 							}

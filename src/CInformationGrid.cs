@@ -254,8 +254,8 @@ namespace AnalyzeBin
             {
                 // Set before changing SelectedIndex. The SelectionChanged it triggers then skips
                 // SelectedInformationEvent, so a selection made from outside is not echoed back to
-                // its sender.
-                _bOtherSelect = true;
+                // its sender. The row already selected raises no SelectionChanged, so it is not set.
+                _bOtherSelect = (this.SelectedIndex != rowCnt);
                 this.SelectedIndex = rowCnt;
                 CInformationData cid = InfoData[rowCnt];
                 this.ScrollIntoView(cid);
@@ -278,6 +278,7 @@ namespace AnalyzeBin
             // Sizeが存在ないとき、何もしない
             if (InfoData[this.SelectedIndex].Size == 0)
             {
+                _bOtherSelect = false;
                 return;
             }
 

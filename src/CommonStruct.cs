@@ -146,6 +146,7 @@ namespace AnalyzeBin
             {
                 _CheckOffsetRawData = value;
                 RaisePropertyChanged("CheckOffsetRawData");
+                RaisePropertyChanged("strOffsetRawData");
             }
         }
 
@@ -206,6 +207,7 @@ namespace AnalyzeBin
             {
                 _CheckSizeRawData = value;
                 RaisePropertyChanged("CheckSizeRawData");
+                RaisePropertyChanged("strSizeRawData");
             }
         }
 
@@ -267,6 +269,7 @@ namespace AnalyzeBin
             {
                 _CheckVirtualAddress = value;
                 RaisePropertyChanged("CheckVirtualAddress");
+                RaisePropertyChanged("strVirtualAddress");
             }
         }
 

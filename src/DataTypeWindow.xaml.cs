@@ -150,7 +150,7 @@ namespace AnalyzeBin
                         txt.Text = CB.Length.ToString();
                         e.Cancel = true;
                     }
-                    else if (txt == null || txt.Text == "" || !new Regex("[" + DEF_NUMBER_FOR_INPUT_BYTES + "]").IsMatch(txt.Text))
+                    else if (txt == null || txt.Text == "" || !new Regex("^[" + DEF_NUMBER_FOR_INPUT_BYTES + "]$").IsMatch(txt.Text))
                     {
                         throw new Exception(string.Format(Properties.Resources.MSG_ERR_31));
                     }

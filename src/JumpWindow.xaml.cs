@@ -69,6 +69,12 @@ namespace AnalyzeBin
                 MessageBox.Show(Properties.Resources.MSG_ERR_45);
                 return;
             }
+            catch (FormatException)
+            {
+                TextAddress.Focus();
+                MessageBox.Show(Properties.Resources.MSG_ERR_43);
+                return;
+            }
 
             // Both bounds are inclusive.
             if (uAddress < MinAddress)
@@ -98,8 +104,12 @@ namespace AnalyzeBin
                 return;
             }
 
-            // 10進数から16進数に変換
-            TextAddress.Text = String.Format("{0:x}", GetDecAddressDec(false));
+            // 10進数から16進数に変換. Text that does not parse is left as typed; the jump button reports it.
+            try
+            {
+                TextAddress.Text = String.Format("{0:x}", GetDecAddressDec(false));
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException) { }
         }
 
         /// <summary>
@@ -114,7 +124,11 @@ namespace AnalyzeBin
             }
 
             // 16進数から10進数に変換
-            TextAddress.Text = GetDecAddressDec(true).ToString();
+            try
+            {
+                TextAddress.Text = GetDecAddressDec(true).ToString();
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException) { }
         }
 
         /// <summary>

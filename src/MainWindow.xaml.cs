@@ -595,6 +595,8 @@ namespace AnalyzeBin
 
 			// バイナリ情報初期化
 			BinEditControl.NewData();
+			// The new data has no file: save asks for a name and addresses start at 0.
+			_FileSelect.Clear();
 
 			InitWindow();
 

@@ -109,6 +109,10 @@ namespace AnalyzeBin.Tests
             Assert.Equal("117835012", Value(s.Data[1]));
             Assert.Equal(12L, ana.ListC[1].StartIdx);
 
+            // A union is as long as its longest member in bytes, here the array.
+            CAnalyze union = Analyze("union {\n  DWORD x;\n  BYTE b[8];\n} u;\nBYTE next;", binData, EN_ALIGNMENT.EN_X86);
+            Assert.Equal((8L, 8L), (union.ListC[0].Length, union.ListC[1].StartIdx));
+
             EanalyzeException ex = Assert.Throws<EanalyzeException>(() => Analyze("BYTE x;\nstruct {\n} e;", binData, EN_ALIGNMENT.EN_X86));
             Assert.Equal(1L, ex.LineCnt);
             Assert.Equal(string.Format(AnalyzeBin.Properties.Resources.MSG_ERR_26, 2), ex.Message);

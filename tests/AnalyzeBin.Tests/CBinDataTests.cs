@@ -85,6 +85,14 @@ namespace AnalyzeBin.Tests {
 			CUndoRedo step = null;
 			Boolean more = false;
 			Assert.False(d.Undo(ref _Line, ref _Col, ref step, ref more));
+
+			// The open dialog's hex box: the bound text is told to read again, now in hex.
+			var select = new CFileSelect { OffsetRawData = 26 };
+			var changed = new List<String>();
+			select.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+			select.CheckOffsetRawData = true;
+			Assert.Contains("strOffsetRawData", changed);
+			Assert.Equal("1a", select.strOffsetRawData);
 		}
 
 		[Fact]
