@@ -73,19 +73,19 @@ namespace AnalyzeBin
             // Each type gets three converters: hex text to bytes, bytes to decimal text, and
             // decimal text to bytes. CHAR reuses the BYTE hex parser, so hex "80" is stored as the
             // single byte 0x80.
-            DataType.Add(new CDataType("BYTE", EN_DATA_TYPE.EN_BYTE, 1, func1_BYTE, func2_BYTE, func3_BYTE));
-            DataType.Add(new CDataType("CHAR", EN_DATA_TYPE.EN_CHAR, 1, func1_BYTE, func2_CHAR, func3_CHAR));
-            DataType.Add(new CDataType("SHORT", EN_DATA_TYPE.EN_SHORT, 2, func1_SHORT, func2_SHORT, func3_SHORT));
-            DataType.Add(new CDataType("WORD", EN_DATA_TYPE.EN_WORD, 2, func1_WORD, func2_WORD, func3_WORD));
+            DataType.Add(new CDataType("BYTE", EN_DATA_TYPE.EN_BYTE, ConstCls.DEF_DATA_TYPE_BYTES_1, HexToBytes_BYTE, BytesToDec_BYTE, DecToBytes_BYTE));
+            DataType.Add(new CDataType("CHAR", EN_DATA_TYPE.EN_CHAR, ConstCls.DEF_DATA_TYPE_BYTES_1, HexToBytes_BYTE, BytesToDec_CHAR, DecToBytes_CHAR));
+            DataType.Add(new CDataType("SHORT", EN_DATA_TYPE.EN_SHORT, ConstCls.DEF_DATA_TYPE_BYTES_2, HexToBytes_SHORT, BytesToDec_SHORT, DecToBytes_SHORT));
+            DataType.Add(new CDataType("WORD", EN_DATA_TYPE.EN_WORD, ConstCls.DEF_DATA_TYPE_BYTES_2, HexToBytes_WORD, BytesToDec_WORD, DecToBytes_WORD));
             // INT and LONG share the 32-bit signed converters. After a save and reload, INT comes
             // back as EN_LONG because ConvertDataType maps every signed 4-byte integer there.
-            DataType.Add(new CDataType("INT", EN_DATA_TYPE.EN_INT, 4, func1_LONG, func2_LONG, func3_LONG));
-            DataType.Add(new CDataType("LONG", EN_DATA_TYPE.EN_LONG, 4, func1_LONG, func2_LONG, func3_LONG));
-            DataType.Add(new CDataType("DWORD", EN_DATA_TYPE.EN_DWORD, 4, func1_DWORD, func2_DWORD, func3_DWORD));
-            DataType.Add(new CDataType("LONGLONG", EN_DATA_TYPE.EN_LONGLONG, 8, func1_LONGLONG, func2_LONGLONG, func3_LONGLONG));
-            DataType.Add(new CDataType("ULONGLONG", EN_DATA_TYPE.EN_ULONGLONG, 8, func1_ULONGLONG, func2_ULONGLONG, func3_ULONGLONG));
-            DataType.Add(new CDataType("FLOAT", EN_DATA_TYPE.EN_FLOAT, 4, func1_FLOAT, func2_FLOAT, func3_FLOAT));
-            DataType.Add(new CDataType("DOUBLE", EN_DATA_TYPE.EN_DOUBLE, 8, func1_DOUBLE, func2_DOUBLE, func3_DOUBLE));
+            DataType.Add(new CDataType("INT", EN_DATA_TYPE.EN_INT, ConstCls.DEF_DATA_TYPE_BYTES_4, HexToBytes_LONG, BytesToDec_LONG, DecToBytes_LONG));
+            DataType.Add(new CDataType("LONG", EN_DATA_TYPE.EN_LONG, ConstCls.DEF_DATA_TYPE_BYTES_4, HexToBytes_LONG, BytesToDec_LONG, DecToBytes_LONG));
+            DataType.Add(new CDataType("DWORD", EN_DATA_TYPE.EN_DWORD, ConstCls.DEF_DATA_TYPE_BYTES_4, HexToBytes_DWORD, BytesToDec_DWORD, DecToBytes_DWORD));
+            DataType.Add(new CDataType("LONGLONG", EN_DATA_TYPE.EN_LONGLONG, ConstCls.DEF_DATA_TYPE_BYTES_8, HexToBytes_LONGLONG, BytesToDec_LONGLONG, DecToBytes_LONGLONG));
+            DataType.Add(new CDataType("ULONGLONG", EN_DATA_TYPE.EN_ULONGLONG, ConstCls.DEF_DATA_TYPE_BYTES_8, HexToBytes_ULONGLONG, BytesToDec_ULONGLONG, DecToBytes_ULONGLONG));
+            DataType.Add(new CDataType("FLOAT", EN_DATA_TYPE.EN_FLOAT, ConstCls.DEF_DATA_TYPE_BYTES_4, HexToBytes_FLOAT, BytesToDec_FLOAT, DecToBytes_FLOAT));
+            DataType.Add(new CDataType("DOUBLE", EN_DATA_TYPE.EN_DOUBLE, ConstCls.DEF_DATA_TYPE_BYTES_8, HexToBytes_DOUBLE, BytesToDec_DOUBLE, DecToBytes_DOUBLE));
         }
 
 
@@ -94,7 +94,7 @@ namespace AnalyzeBin
         //-----------------------------------------------------
         public CDataType GetDataType(string str)
         {
-            CDataType DataType = null;
+            CDataType dataType = null;
             // Matching ignores case. The first match wins, so a later entry with the same keyword
             // is never returned. Null comes back when nothing matches.
             str = str.ToUpper();
@@ -103,11 +103,11 @@ namespace AnalyzeBin
             {
                 if (this.DataType[i].KeyWordsUpper == str)
                 {
-                    DataType = this.DataType[i];
+                    dataType = this.DataType[i];
                     break;
                 }
             }
-            return DataType;
+            return dataType;
         }
 
 
@@ -200,26 +200,26 @@ namespace AnalyzeBin
             // length forced to 8.
             if (type.Integer_Float == EN_INTEGER_FLOAT.EN_FLOAT)
             {
-                if (type.Length == 4) return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_FLOAT, type.Length, func1_FLOAT, func2_FLOAT, func3_FLOAT);
-                else return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_DOUBLE, 8, func1_DOUBLE, func2_DOUBLE, func3_DOUBLE);
+                if (type.Length == ConstCls.DEF_DATA_TYPE_BYTES_4) return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_FLOAT, type.Length, HexToBytes_FLOAT, BytesToDec_FLOAT, DecToBytes_FLOAT);
+                else return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_DOUBLE, ConstCls.DEF_DATA_TYPE_BYTES_8, HexToBytes_DOUBLE, BytesToDec_DOUBLE, DecToBytes_DOUBLE);
             }
 
             // Only 2, 4 and 8 keep their length. Any other value, including 0, 1 or 3, becomes a
             // one-byte CHAR or BYTE.
             switch (type.Length)
             {
-                case 2:
-                    if (type.Signed_Un == EN_SIGNED.EN_SIGNED) return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_SHORT, type.Length, func1_SHORT, func2_SHORT, func3_SHORT);
-                    else return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_WORD, type.Length, func1_WORD, func2_WORD, func3_WORD);
-                case 4:
-                    if (type.Signed_Un == EN_SIGNED.EN_SIGNED) return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_LONG, type.Length, func1_LONG, func2_LONG, func3_LONG);
-                    else return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_DWORD, type.Length, func1_DWORD, func2_DWORD, func3_DWORD);
-                case 8:
-                    if (type.Signed_Un == EN_SIGNED.EN_SIGNED) return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_LONGLONG, type.Length, func1_LONGLONG, func2_LONGLONG, func3_LONGLONG);
-                    else return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_ULONGLONG, type.Length, func1_ULONGLONG, func2_ULONGLONG, func3_ULONGLONG);
+                case ConstCls.DEF_DATA_TYPE_BYTES_2:
+                    if (type.Signed_Un == EN_SIGNED.EN_SIGNED) return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_SHORT, type.Length, HexToBytes_SHORT, BytesToDec_SHORT, DecToBytes_SHORT);
+                    else return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_WORD, type.Length, HexToBytes_WORD, BytesToDec_WORD, DecToBytes_WORD);
+                case ConstCls.DEF_DATA_TYPE_BYTES_4:
+                    if (type.Signed_Un == EN_SIGNED.EN_SIGNED) return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_LONG, type.Length, HexToBytes_LONG, BytesToDec_LONG, DecToBytes_LONG);
+                    else return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_DWORD, type.Length, HexToBytes_DWORD, BytesToDec_DWORD, DecToBytes_DWORD);
+                case ConstCls.DEF_DATA_TYPE_BYTES_8:
+                    if (type.Signed_Un == EN_SIGNED.EN_SIGNED) return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_LONGLONG, type.Length, HexToBytes_LONGLONG, BytesToDec_LONGLONG, DecToBytes_LONGLONG);
+                    else return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_ULONGLONG, type.Length, HexToBytes_ULONGLONG, BytesToDec_ULONGLONG, DecToBytes_ULONGLONG);
                 default:
-                    if (type.Signed_Un == EN_SIGNED.EN_SIGNED) return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_CHAR, 1, func1_BYTE, func2_CHAR, func3_CHAR);
-                    else return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_BYTE, 1, func1_BYTE, func2_BYTE, func3_BYTE);
+                    if (type.Signed_Un == EN_SIGNED.EN_SIGNED) return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_CHAR, ConstCls.DEF_DATA_TYPE_BYTES_1, HexToBytes_BYTE, BytesToDec_CHAR, DecToBytes_CHAR);
+                    else return new CDataType(type.KeyWords, EN_DATA_TYPE.EN_BYTE, ConstCls.DEF_DATA_TYPE_BYTES_1, HexToBytes_BYTE, BytesToDec_BYTE, DecToBytes_BYTE);
             }
         }
 
@@ -324,7 +324,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func1_BYTE(string str)
+        public static byte[] HexToBytes_BYTE(string str)
         {
             // Hex text is parsed without a prefix: "FF" gives 255. A "0x" prefix or a value above
             // FF throws.
@@ -336,7 +336,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func1_SHORT(string str)
+        public static byte[] HexToBytes_SHORT(string str)
         {
             // Signed hex parsing takes the two's-complement bit pattern, so "FFFF" is -1 and
             // "8000" is -32768. BitConverter returns the bytes in host byte order.
@@ -347,7 +347,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func1_WORD(string str)
+        public static byte[] HexToBytes_WORD(string str)
         {
             return BitConverter.GetBytes(UInt16.Parse(str, System.Globalization.NumberStyles.HexNumber));
         }
@@ -356,7 +356,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func1_DWORD(string str)
+        public static byte[] HexToBytes_DWORD(string str)
         {
             return BitConverter.GetBytes(UInt32.Parse(str, System.Globalization.NumberStyles.HexNumber));
         }
@@ -365,7 +365,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func1_LONG(string str)
+        public static byte[] HexToBytes_LONG(string str)
         {
             return BitConverter.GetBytes(Int32.Parse(str, System.Globalization.NumberStyles.HexNumber));
         }
@@ -374,7 +374,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func1_LONGLONG(string str)
+        public static byte[] HexToBytes_LONGLONG(string str)
         {
             return BitConverter.GetBytes(Int64.Parse(str, System.Globalization.NumberStyles.HexNumber));
         }
@@ -383,7 +383,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func1_ULONGLONG(string str)
+        public static byte[] HexToBytes_ULONGLONG(string str)
         {
             return BitConverter.GetBytes(UInt64.Parse(str, System.Globalization.NumberStyles.HexNumber));
         }
@@ -392,7 +392,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func1_FLOAT(string str)
+        public static byte[] HexToBytes_FLOAT(string str)
         {
             // Hex entry is never accepted for FLOAT or DOUBLE; this always throws with MSG_ERR_23.
             throw new Exception(Properties.Resources.MSG_ERR_23);
@@ -402,7 +402,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func1_DOUBLE(string str)
+        public static byte[] HexToBytes_DOUBLE(string str)
         {
             throw new Exception(Properties.Resources.MSG_ERR_23);
         }
@@ -416,7 +416,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="bytes"></param>
         /// <returns></returns>
-        public static string func2_BYTE(byte[] bytes)
+        public static string BytesToDec_BYTE(byte[] bytes)
         {
             // Expects exactly one byte. BitConverter.ToString turns {0xFF} into "FF", which reads
             // as 255. Two or more bytes give text like "12-34", which fails to parse.
@@ -427,7 +427,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="bytes"></param>
         /// <returns></returns>
-        public static string func2_CHAR(byte[] bytes)
+        public static string BytesToDec_CHAR(byte[] bytes)
         {
             // The hex text is read as a signed byte, so {0xFF} shows as -1 and {0x80} as -128.
             return sbyte.Parse(System.BitConverter.ToString(bytes), System.Globalization.NumberStyles.HexNumber).ToString();
@@ -437,7 +437,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="bytes"></param>
         /// <returns></returns>
-        public static string func2_SHORT(byte[] bytes)
+        public static string BytesToDec_SHORT(byte[] bytes)
         {
             // Reads the leading bytes in host byte order and throws if the array is shorter than
             // the type.
@@ -448,7 +448,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="bytes"></param>
         /// <returns></returns>
-        public static string func2_WORD(byte[] bytes)
+        public static string BytesToDec_WORD(byte[] bytes)
         {
             return BitConverter.ToUInt16(bytes).ToString();
         }
@@ -457,7 +457,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="bytes"></param>
         /// <returns></returns>
-        public static string func2_DWORD(byte[] bytes)
+        public static string BytesToDec_DWORD(byte[] bytes)
         {
             return BitConverter.ToUInt32(bytes).ToString();
         }
@@ -466,23 +466,23 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="bytes"></param>
         /// <returns></returns>
-        public static string func2_LONG(byte[] bytes)
+        public static string BytesToDec_LONG(byte[] bytes)
         {
             return BitConverter.ToInt32(bytes).ToString();
         }
-        public static string func2_LONGLONG(byte[] bytes)
+        public static string BytesToDec_LONGLONG(byte[] bytes)
         {
             return BitConverter.ToInt64(bytes).ToString();
         }
-        public static string func2_ULONGLONG(byte[] bytes)
+        public static string BytesToDec_ULONGLONG(byte[] bytes)
         {
             return BitConverter.ToUInt64(bytes).ToString();
         }
-        public static string func2_FLOAT(byte[] bytes)
+        public static string BytesToDec_FLOAT(byte[] bytes)
         {
             return BitConverter.ToSingle(bytes).ToString();
         }
-        public static string func2_DOUBLE(byte[] bytes)
+        public static string BytesToDec_DOUBLE(byte[] bytes)
         {
             return BitConverter.ToDouble(bytes).ToString();
         }
@@ -496,7 +496,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func3_BYTE(string str)
+        public static byte[] DecToBytes_BYTE(string str)
         {
             // Parsing into long first lets values outside the byte range raise MSG_ERR_15 with the
             // allowed bounds instead of an overflow exception. For example, "300" reports 0 to
@@ -515,7 +515,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func3_CHAR(string str)
+        public static byte[] DecToBytes_CHAR(string str)
         {
             long chkValue = long.Parse(str);
             if (chkValue < SByte.MinValue || chkValue > SByte.MaxValue)
@@ -532,7 +532,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func3_SHORT(string str)
+        public static byte[] DecToBytes_SHORT(string str)
         {
             // Same pattern as BYTE: "40000" reports the range -32768 to 32767 instead of
             // overflowing Int16.Parse.
@@ -549,7 +549,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func3_WORD(string str)
+        public static byte[] DecToBytes_WORD(string str)
         {
             long chkValue = Int64.Parse(str);
             if (chkValue < UInt16.MinValue || chkValue > UInt16.MaxValue)
@@ -563,7 +563,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func3_DWORD(string str)
+        public static byte[] DecToBytes_DWORD(string str)
         {
             long chkValue = Int64.Parse(str);
             if (chkValue < UInt32.MinValue || chkValue > UInt32.MaxValue)
@@ -578,7 +578,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func3_LONG(string str)
+        public static byte[] DecToBytes_LONG(string str)
         {
             long chkValue = Int64.Parse(str);
             if (chkValue < Int32.MinValue || chkValue > Int32.MaxValue)
@@ -592,7 +592,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func3_LONGLONG(string str)
+        public static byte[] DecToBytes_LONGLONG(string str)
         {
             long chkValue = Int64.Parse(str);
             if (chkValue < Int64.MinValue || chkValue > Int64.MaxValue)
@@ -607,7 +607,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func3_ULONGLONG(string str)
+        public static byte[] DecToBytes_ULONGLONG(string str)
         {
             UInt64 chkValue = UInt64.Parse(str);
             if (chkValue < UInt64.MinValue || chkValue > UInt64.MaxValue)
@@ -622,7 +622,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func3_FLOAT(string str)
+        public static byte[] DecToBytes_FLOAT(string str)
         {
             // On .NET 8, text beyond the float range parses to infinity instead of throwing, and
             // this comparison turns that into MSG_ERR_15. "NaN" passes because both comparisons
@@ -640,7 +640,7 @@ namespace AnalyzeBin
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static byte[] func3_DOUBLE(string str)
+        public static byte[] DecToBytes_DOUBLE(string str)
         {
             // Same for double: overflowing text such as "1e400" parses to infinity and is rejected
             // here.

@@ -127,7 +127,7 @@ namespace AnalyzeBin
         {
             bool bErr = false;
             TextBox txt = e.EditingElement as TextBox;
-            CInputType CB = (CInputType)e.Row.DataContext;
+            CInputType inputType = (CInputType)e.Row.DataContext;
 
             try
             {
@@ -135,7 +135,7 @@ namespace AnalyzeBin
                 {
                     if (e.EditAction == DataGridEditAction.Cancel)
                     {
-                        txt.Text = CB.KeyWords;
+                        txt.Text = inputType.KeyWords;
                         e.Cancel = true;
                     }
                     else if (txt == null || txt.Text == "" || !new Regex("^[A-Za-z_]+[A-Za-z0-9_]*$").IsMatch(txt.Text))
@@ -147,7 +147,7 @@ namespace AnalyzeBin
                 {
                     if (e.EditAction == DataGridEditAction.Cancel)
                     {
-                        txt.Text = CB.Length.ToString();
+                        txt.Text = inputType.Length.ToString();
                         e.Cancel = true;
                     }
                     else if (txt == null || txt.Text == "" || !new Regex("^[" + DEF_NUMBER_FOR_INPUT_BYTES + "]$").IsMatch(txt.Text))
