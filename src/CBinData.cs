@@ -92,7 +92,7 @@ namespace AnalyzeBin {
 		#region データ取得・編集
 
 		public Byte GetBinData(Int64 line, Int32 column) {
-			Int64 pos = line * 16 + column;
+			Int64 pos = line * ConstCls.DEF_BYTES_OF_LINE + column;
 			return (pos >= 0 && pos < _Data.Count) ? _Data[(Int32)pos] : (Byte)0;
 		}
 
@@ -107,7 +107,7 @@ namespace AnalyzeBin {
 		}
 
 		public void InputBinaryData(Int64 line, Int32 column, Byte value, ref Int64 lineMax, ref Int32 colMax, Boolean overWrite) {
-			SetBinaryArray(new Byte[] { value }, line * 16 + column, ref lineMax, ref colMax, overWrite);
+			SetBinaryArray(new Byte[] { value }, line * ConstCls.DEF_BYTES_OF_LINE + column, ref lineMax, ref colMax, overWrite);
 		}
 
 		/// <summary>
@@ -141,8 +141,8 @@ namespace AnalyzeBin {
 		/// 開始から終了まで(終了を含む)を削除し、削除したデータを返す
 		/// </summary>
 		public Byte[]? DeleteDataWithUndoRedo(Int64 startLine, Int32 startColumn, Int64 endLine, Int32 endColumn, ref Int64 lineMax, ref Int32 colMax) {
-			Int64 start = Math.Max(startLine * 16 + startColumn, 0);
-			Int64 end = Math.Min(endLine * 16 + endColumn, _Data.Count - 1);
+			Int64 start = Math.Max(startLine * ConstCls.DEF_BYTES_OF_LINE + startColumn, 0);
+			Int64 end = Math.Min(endLine * ConstCls.DEF_BYTES_OF_LINE + endColumn, _Data.Count - 1);
 			Byte[]? ret = null;
 			if (start <= end) {
 				ret = _Data.GetRange((Int32)start, (Int32)(end - start + 1)).ToArray();
@@ -161,8 +161,8 @@ namespace AnalyzeBin {
 		/// lineMaxは最終行、colMaxは最終行の最後のバイトの次のキャレット列
 		/// </summary>
 		private void GetMax(ref Int64 lineMax, ref Int32 colMax) {
-			lineMax = _Data.Count / 16;
-			colMax = (_Data.Count % 16) * 3;
+			lineMax = _Data.Count / ConstCls.DEF_BYTES_OF_LINE;
+			colMax = (_Data.Count % ConstCls.DEF_BYTES_OF_LINE) * ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
 		}
 
 		private void Overwrite(Int32 pos, Byte[] data) {
@@ -193,7 +193,7 @@ namespace AnalyzeBin {
 			}
 			CUndoRedo u = _UndoList[_UndoList.Count - 1];
 			_UndoList.RemoveAt(_UndoList.Count - 1);
-			Int32 pos = (Int32)(u.StartLine * 16 + u.StartColumn);
+			Int32 pos = (Int32)(u.StartLine * ConstCls.DEF_BYTES_OF_LINE + u.StartColumn);
 			switch (u.Method) {
 				case EN_EDIT_METHOD.EN_OVERWRITE_DATA:
 					Overwrite(pos, u.PrevData);
@@ -224,7 +224,7 @@ namespace AnalyzeBin {
 			}
 			CUndoRedo r = _RedoList[_RedoList.Count - 1];
 			_RedoList.RemoveAt(_RedoList.Count - 1);
-			Int32 pos = (Int32)(r.StartLine * 16 + r.StartColumn);
+			Int32 pos = (Int32)(r.StartLine * ConstCls.DEF_BYTES_OF_LINE + r.StartColumn);
 			switch (r.Method) {
 				case EN_EDIT_METHOD.EN_OVERWRITE_DATA:
 					Overwrite(pos, r.Data);
@@ -284,9 +284,9 @@ namespace AnalyzeBin {
 		/// 指定位置以降で最初のヒット。無い時prevReturnなら先頭のヒット
 		/// </summary>
 		public CSearchResult? GetNextSearchWord(Int64 line, Int32 column, Boolean prevReturn) {
-			Int64 pos = line * 16 + column;
+			Int64 pos = line * ConstCls.DEF_BYTES_OF_LINE + column;
 			foreach (var r in Search.Results) {
-				if (r.StartLine * 16 + r.StartColumn >= pos) {
+				if (r.StartLine * ConstCls.DEF_BYTES_OF_LINE + r.StartColumn >= pos) {
 					return r;
 				}
 			}
@@ -297,10 +297,10 @@ namespace AnalyzeBin {
 		/// 指定位置の一つ前のバイトより前で終わる最後のヒット
 		/// </summary>
 		public CSearchResult? GetPrevSearchWord(Int64 line, Int32 column) {
-			Int64 pos = line * 16 + column;
+			Int64 pos = line * ConstCls.DEF_BYTES_OF_LINE + column;
 			CSearchResult? ret = null;
 			foreach (var r in Search.Results) {
-				if (r.EndLine * 16 + r.EndColumn >= pos - 1) {
+				if (r.EndLine * ConstCls.DEF_BYTES_OF_LINE + r.EndColumn >= pos - 1) {
 					break;
 				}
 				ret = r;
@@ -331,7 +331,7 @@ namespace AnalyzeBin {
 		/// 行内で変換できないバイトは'.'にする。lengthは位置pから始まる文字のバイト数
 		/// </summary>
 		private void Decode(StringBuilder sb, Int32 count, Int64 line, Encoding enc, Int32 unit, Func<Int32, Int32> length) {
-			Int32 top = (Int32)(line * 16);
+			Int32 top = (Int32)(line * ConstCls.DEF_BYTES_OF_LINE);
 			Int32 i = 0;
 			while (i < count) {
 				Int32 n = length(top + i);

@@ -12,10 +12,10 @@ namespace AnalyzeBin {
 		public Int32 EndColumn { get; }
 
 		public CSearchResult(Int64 start, Int64 end) {
-			StartLine = start / 16;
-			StartColumn = (Int32)(start % 16);
-			EndLine = end / 16;
-			EndColumn = (Int32)(end % 16);
+			StartLine = start / ConstCls.DEF_BYTES_OF_LINE;
+			StartColumn = (Int32)(start % ConstCls.DEF_BYTES_OF_LINE);
+			EndLine = end / ConstCls.DEF_BYTES_OF_LINE;
+			EndColumn = (Int32)(end % ConstCls.DEF_BYTES_OF_LINE);
 		}
 	}
 

@@ -22,8 +22,8 @@ namespace AnalyzeBin {
 
 		public CUndoRedo(EN_EDIT_METHOD method, Int64 offset, Byte[] prevData, Byte[] data) {
 			Method = method;
-			StartLine = offset / 16;
-			StartColumn = (Int32)(offset % 16);
+			StartLine = offset / ConstCls.DEF_BYTES_OF_LINE;
+			StartColumn = (Int32)(offset % ConstCls.DEF_BYTES_OF_LINE);
 			PrevData = prevData;
 			Data = data;
 		}
