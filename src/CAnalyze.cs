@@ -33,7 +33,7 @@ namespace AnalyzeBin
 
 		public bool AnalyzeC(string text, CBinData binData, ulong virtualAddress, CDataTypeManage manageData, EN_ENDIAN endian)
 		{
-			string text1 = text;
+			string analyzeText = text;
 			_BinData = binData;
 			_VirtualAddress = virtualAddress;
 			_ManageData = manageData;
@@ -41,16 +41,16 @@ namespace AnalyzeBin
 			ListC.Clear();
 			
 			//コメントを削除する
-			string	text2		= Regex.Replace(text, @"(?<!//.*)/\*([^\*]|\*[^/])*\*/", "", RegexOptions.Multiline);
+			string	noCommentText		= Regex.Replace(text, @"(?<!//.*)/\*([^\*]|\*[^/])*\*/", "", RegexOptions.Multiline);
 			// Block comments are removed first, except those behind a // on the same line. This
 			// pass then drops every // comment to the end of its line.
-			text2		= Regex.Replace(text2, "//.*$", "", RegexOptions.Multiline);
+			noCommentText		= Regex.Replace(noCommentText, "//.*$", "", RegexOptions.Multiline);
 			int	iNextIndex	= 0;
 			while (true)
 			{
 				//'#define'を探す
 				Regex	reg			= new Regex(@"^[^\r\n\w]*#define[^\r\n\w]+(\w+)([^\r\n]*)", RegexOptions.Multiline);
-				Match	match		= reg.Match(text2, iNextIndex);
+				Match	match		= reg.Match(noCommentText, iNextIndex);
 				if (!match.Success)
 					break;
 
@@ -69,21 +69,21 @@ namespace AnalyzeBin
 				// The greedy (.*) makes a match end at the last use of the name on a line, so one
 				// Replace changes one use per line. The lookahead skips the name's own #define
 				// line and lines that start with a comment.
-				if (reg2.Matches(text1).Count > 0)
-					text1	= reg2.Replace(text1, "${2}" + match.Groups[2].ToString());
+				if (reg2.Matches(analyzeText).Count > 0)
+					analyzeText	= reg2.Replace(analyzeText, "${2}" + match.Groups[2].ToString());
 
-				if (reg2.Matches(text2).Count > 0)
-					text2	= reg2.Replace(text2, "${2}" + match.Groups[2].ToString());
+				if (reg2.Matches(noCommentText).Count > 0)
+					noCommentText	= reg2.Replace(noCommentText, "${2}" + match.Groups[2].ToString());
 				// The search resumes at the last character of this #define's value, an index into
-				// text2 as it was before the substitution above; the value is never empty here
+				// noCommentText as it was before the substitution above; the value is never empty here
 				// because the word check above threw.
 				iNextIndex		= match.Groups[2].Index + match.Groups[2].Length -1;
-				if (iNextIndex >= text2.Length)
+				if (iNextIndex >= noCommentText.Length)
 					break;
 			}
 			//置換後のテキストを解析
 			
-			string[]	arrayTotal	= text1.Replace("\r\n", "\n").Split('\n');
+			string[]	arrayTotal	= analyzeText.Replace("\r\n", "\n").Split('\n');
 			_colorNum		= 0;
 			AnalyzeStructure(arrayTotal, 0, null, false);
 			return true;
@@ -105,28 +105,28 @@ namespace AnalyzeBin
 					// Group 2 is the first word or a '}', looked up as a type name. Group 3 is the
 					// rest of the line.
 					Regex	reg	= new Regex(@"^(?!\s*(#define|//))\s*(\w+|})(.*)");
-					Match	temp = reg.Match(arrayStr[arrayCnt]);
-					if (temp.Success)
+					Match	lineMatch = reg.Match(arrayStr[arrayCnt]);
+					if (lineMatch.Success)
 					{
 						// The match is redone from the typedef keyword, so group 2 becomes the
 						// following type word. A lone typedef line is skipped.
-						if (temp.Groups[2].Value == @"typedef")
+						if (lineMatch.Groups[2].Value == @"typedef")
 						{
 							Regex		reg2	= new Regex(@"(\w+)\s+(\w+)(.*)");
-							Match		temp2	= reg2.Match(arrayStr[arrayCnt], temp.Groups[2].Index);
-							if (!temp2.Success)
+							Match		typedefMatch	= reg2.Match(arrayStr[arrayCnt], lineMatch.Groups[2].Index);
+							if (!typedefMatch.Success)
 								continue;
-							temp			= temp2;
+							lineMatch			= typedefMatch;
 						}
 
-						CDataType 	dType =	_ManageData.GetDataType(temp.Groups[2].Value);
+						CDataType 	dType =	_ManageData.GetDataType(lineMatch.Groups[2].Value);
 						if (dType == null)
 						{
 							ListC.Clear();
 							throw new EanalyzeException(String.Format(Resources.MSG_ERR_16,
-						 		arrayCnt + 1, temp.Groups[2].Value),
+						 		arrayCnt + 1, lineMatch.Groups[2].Value),
 								arrayCnt,
-								temp.Groups[2].Index);
+								lineMatch.Groups[2].Index);
 						}
 						CStructData	myStruct;
 						switch (dType.Type)
@@ -146,7 +146,7 @@ namespace AnalyzeBin
 
 							case EN_DATA_TYPE.EN_JMP:
 							{
-								string	sData	= temp.Groups[3].ToString().Trim();
+								string	sData	= lineMatch.Groups[3].ToString().Trim();
 								sData	= Regex.Replace(sData, @"//.*", "");
 								if (sData == "")
 								{
@@ -154,9 +154,9 @@ namespace AnalyzeBin
 									throw new EanalyzeException(String.Format(Resources.MSG_ERR_18,
 																	   arrayCnt+1),
 															arrayCnt,
-															temp.Groups[3].Index);
+															lineMatch.Groups[3].Index);
 								}
-								long	iJmpIndex	= GetArrayIndex(arrayCnt, temp.Groups[3].Index, sData);
+								long	iJmpIndex	= GetArrayIndex(arrayCnt, lineMatch.Groups[3].Index, sData);
 								// Stored as EndIdx, so the next field starts at EndIdx+1, the jump
 								// target minus the virtual address. With a virtual address of
 								// 0x1000 and a target of 0x1010, EndIdx is 0x0F and the next field
@@ -169,7 +169,7 @@ namespace AnalyzeBin
 									throw new EanalyzeException(String.Format(Resources.MSG_ERR_17,
 																	   arrayCnt+1),
 															arrayCnt,
-															temp.Groups[3].Index);
+															lineMatch.Groups[3].Index);
 								}
 								//ジャンプ先がアドレス型データの範囲内なら、続行するか確認する
 								int	listIdx	= 0;
@@ -201,10 +201,10 @@ namespace AnalyzeBin
 									throw new EanalyzeException(String.Format(Resources.MSG_ERR_19,
 																	   arrayCnt+1),
 														arrayCnt,
-														temp.Groups[2].Index);
+														lineMatch.Groups[2].Index);
 								}
 								Regex		reg2	= new Regex(@"\s*(\w+)\s*\[\s*(.*)\s*\]");
-								match			= reg2.Match(arrayStr[arrayCnt], temp.Groups[3].Index);
+								match			= reg2.Match(arrayStr[arrayCnt], lineMatch.Groups[3].Index);
 								if (match.Success)
 								{
 									parent.Arry_size	= GetArrayIndex(arrayCnt, match.Groups[2].Index, match.Groups[2].ToString());
@@ -223,7 +223,7 @@ namespace AnalyzeBin
 								{
 									parent.Arry_size	= 1;
 									Regex		reg3	= new Regex(@"\s*(\w+)");
-									match		= reg3.Match(arrayStr[arrayCnt], temp.Groups[3].Index);
+									match		= reg3.Match(arrayStr[arrayCnt], lineMatch.Groups[3].Index);
 									if (match.Success)
 									{
 										parent.Name 	= match.Groups[1].ToString();
@@ -258,18 +258,18 @@ namespace AnalyzeBin
 								// and covers its whole subtree.
 								if (_MemoryAlignment == EN_ALIGNMENT.EN_X86)
 								{
-									bool	flag	= false;
-									int	idx_	= 0;
-									for(; idx_ < ListC.Count;++idx_)
+									bool	bFound	= false;
+									int	parentIdx	= 0;
+									for(; parentIdx < ListC.Count;++parentIdx)
 									{
-										if (ListC[idx_] == parent)
+										if (ListC[parentIdx] == parent)
 										{
-											flag	= true;
+											bFound	= true;
 											break;
 										}
 									}
-									if (flag)
-										CalcX86AlignMent(ListC, idx_, null, ListC[idx_].StartIdx);
+									if (bFound)
+										CalcX86AlignMent(ListC, parentIdx, null, ListC[parentIdx].StartIdx);
 								}
 								return arrayCnt;
 							}
@@ -278,7 +278,7 @@ namespace AnalyzeBin
 								myStruct	= new CStructData(dType, arrayCnt);
 
 								//配列の番号の取得
-								CheckArray(arrayCnt, temp.Groups[3].Index, temp.Groups[3].Value, ref myStruct);
+								CheckArray(arrayCnt, lineMatch.Groups[3].Index, lineMatch.Groups[3].Value, ref myStruct);
 
 
 								//直前のデータの次の番地を開始位置とする
@@ -305,7 +305,7 @@ namespace AnalyzeBin
 								{
 									// Under x86 alignment, members inside a structure are read in
 									// CalcX86AlignMent once their offsets are final.
-									byte[]	binaryValue	= _BinData.GetBinaryValue((long)myStruct.StartIdx, myStruct.Length);
+									byte[]	binaryValue	= _BinData.GetBinaryValue(myStruct.StartIdx, myStruct.Length);
 									if (binaryValue != null)
 									{
 										myStruct.SetBinaryValue(binaryValue);
@@ -370,21 +370,21 @@ namespace AnalyzeBin
 			//コメント中なら、'*/'の取得
 			if (!bComment)
 			{
-				iStartComment	= str.IndexOf("/*", startIdx);
-				iEndComment		= str.IndexOf("*/", startIdx);
+				iStartComment	= str.IndexOf(ConstCls.DEF_COMMENT_START, startIdx);
+				iEndComment		= str.IndexOf(ConstCls.DEF_COMMENT_END, startIdx);
 				if (iEndComment != -1)
 				{
 					if (iStartComment == -1
 					||	iEndComment < iStartComment)
 					{
 						throw new EanalyzeException(String.Format(Resources.MSG_ERR_28,
-															   arrayCnt+1), arrayCnt, (int)iEndComment);
+															   arrayCnt+1), arrayCnt, iEndComment);
 					}
-					else if (iStartComment <= iEndComment && iStartComment + "/*".Length-1 >= iEndComment)
+					else if (iStartComment <= iEndComment && iStartComment + ConstCls.DEF_COMMENT_START.Length-1 >= iEndComment)
 					{
-						if (str.Length > iStartComment + "/*".Length)
+						if (str.Length > iStartComment + ConstCls.DEF_COMMENT_START.Length)
 						{
-							iEndComment		= str.IndexOf("*/", iStartComment + "/*".Length);
+							iEndComment		= str.IndexOf(ConstCls.DEF_COMMENT_END, iStartComment + ConstCls.DEF_COMMENT_START.Length);
 						}
 						else
 						{
@@ -394,13 +394,13 @@ namespace AnalyzeBin
 				}
 				if (iStartComment >= 0)
 				{
-					int		iIndexView	= str.IndexOf("//", startIdx);
-					if (iIndexView != -1
-					&&	iIndexView < iStartComment)
+					int		iLineComment	= str.IndexOf(ConstCls.DEF_COMMENT_LINE, startIdx);
+					if (iLineComment != -1
+					&&	iLineComment < iStartComment)
 					{
 						//頭に'//'が入っていたら、以下行消去
-						if (iIndexView > 0)
-							str	= str.Substring(0, iIndexView);
+						if (iLineComment > 0)
+							str	= str.Substring(0, iLineComment);
 						else
 							str	= "";
 					}
@@ -412,14 +412,14 @@ namespace AnalyzeBin
 							string		l_str	= "";
 							if (iStartComment > 0)
 								l_str	= str.Substring(0, iStartComment);
-							l_str	+= "".PadRight(iEndComment + "*/".Length - iStartComment);
+							l_str	+= "".PadRight(iEndComment + ConstCls.DEF_COMMENT_END.Length - iStartComment);
 
-							if (iEndComment + "*/".Length < str.Length)
-								str	= l_str + str.Substring(iEndComment+2);
+							if (iEndComment + ConstCls.DEF_COMMENT_END.Length < str.Length)
+								str	= l_str + str.Substring(iEndComment + ConstCls.DEF_COMMENT_END.Length);
 							else
 								str	= l_str;
-							if (iEndComment + "*/".Length < str.Length)
-								bComment	= CommentCheck(ref str, arrayCnt, iEndComment + "*/".Length, false);
+							if (iEndComment + ConstCls.DEF_COMMENT_END.Length < str.Length)
+								bComment	= CommentCheck(ref str, arrayCnt, iEndComment + ConstCls.DEF_COMMENT_END.Length, false);
 						}
 						else		//閉じるの無ければ次の行から開始
 						{
@@ -433,14 +433,14 @@ namespace AnalyzeBin
 			}
 			else
 			{
-				iEndComment		= str.IndexOf("*/", startIdx);
+				iEndComment		= str.IndexOf(ConstCls.DEF_COMMENT_END, startIdx);
 				if (iEndComment >= 0)
 				{
 					bComment		= false;
 
-					if (iEndComment + "*/".Length < str.Length)
+					if (iEndComment + ConstCls.DEF_COMMENT_END.Length < str.Length)
 					{
-						str	= "".PadRight(iEndComment + "*/".Length) + str.Substring(iEndComment + "*/".Length);
+						str	= "".PadRight(iEndComment + ConstCls.DEF_COMMENT_END.Length) + str.Substring(iEndComment + ConstCls.DEF_COMMENT_END.Length);
 						bComment	= CommentCheck(ref str, arrayCnt, 0, false);
 					}
 					else
@@ -457,21 +457,21 @@ namespace AnalyzeBin
 		/// <summary>
 		/// 親クラス から、自クラス の配置状況を決める
 		/// </summary>
-		void SetStructIdx(CStructData parent, CStructData	temp1)
+		void SetStructIdx(CStructData parent, CStructData	curStruct)
 		{
 			if (parent == null)
 			{
 				if (ListC.Count == 0)
-					temp1.StartIdx		= 0;
+					curStruct.StartIdx		= 0;
 				else
-					temp1.StartIdx		= temp1.GetStartIdx(ListC.Last());
+					curStruct.StartIdx		= curStruct.GetStartIdx(ListC.Last());
 				// EndIdx = StartIdx - 1 means no members yet, so the first member lands at
 				// StartIdx.
-				temp1.EndIdx			= temp1.StartIdx-1;
+				curStruct.EndIdx			= curStruct.StartIdx-1;
 				return;
 			}
-			temp1.StartIdx	= parent.EndIdx+1;
-			temp1.EndIdx	= parent.EndIdx;
+			curStruct.StartIdx	= parent.EndIdx+1;
+			curStruct.EndIdx	= parent.EndIdx;
 		}
 
 		/// <summary>
@@ -490,7 +490,7 @@ namespace AnalyzeBin
 		/// <summary>
 		/// 構造体の配列のサイズを調べる
 		/// </summary>
-		long CheckArray(long arrayCnt, int columnStart, string str, ref CStructData temp)
+		long CheckArray(long arrayCnt, int columnStart, string str, ref CStructData curStruct)
 		{
 			//何も無ければ1を返す
 			long	rtn			= 1;
@@ -539,10 +539,10 @@ namespace AnalyzeBin
 															   arrayCnt+1),
 												arrayCnt, columnStart + match.Groups[2].Index);
 					}
-					temp.Name				= match.Groups[1].ToString();
-					temp.ColCnt				= columnStart + match.Groups[1].Index;
-					temp.ColSize			= CommonCls.GetLengthCount(match.Groups[1].ToString());
-					temp.Arry_size			= rtn;
+					curStruct.Name				= match.Groups[1].ToString();
+					curStruct.ColCnt				= columnStart + match.Groups[1].Index;
+					curStruct.ColSize			= CommonCls.GetLengthCount(match.Groups[1].ToString());
+					curStruct.Arry_size			= rtn;
 				}
 				else
 				{
@@ -559,10 +559,10 @@ namespace AnalyzeBin
 													columnStart + match.Groups[1].Index);
 						}
 
-						temp.Name				= match.Groups[1].ToString();
-						temp.ColCnt				= columnStart + match.Groups[1].Index;
-						temp.ColSize			= CommonCls.GetLengthCount(match.Groups[1].ToString());
-						temp.Arry_size			= rtn;
+						curStruct.Name				= match.Groups[1].ToString();
+						curStruct.ColCnt				= columnStart + match.Groups[1].Index;
+						curStruct.ColSize			= CommonCls.GetLengthCount(match.Groups[1].ToString());
+						curStruct.Arry_size			= rtn;
 					}
 					else
 					{
@@ -688,10 +688,10 @@ namespace AnalyzeBin
 			{
 				if (CommonCls.IsTrueFirstOfVariable(str[strIndex]))
 				{
-					CAnalyzeVariable	cAnnU3	= new CAnalyzeVariable(str[strIndex]);
+					CAnalyzeVariable	variable	= new CAnalyzeVariable(str[strIndex]);
 					if (variableList == null)
 						variableList			= new List<CAnalyzeVariable>();
-					variableList.Add(cAnnU3);
+					variableList.Add(variable);
 					bool	bKakko				= false;
 					for(i = strIndex + 1; i < str.Length; i++)
 					{
@@ -741,7 +741,7 @@ namespace AnalyzeBin
 							throw new EanalyzeException(string.Format(Resources.MSG_ERR_37,
 																		str.Substring(0, (i > str.Length) ? str.Length : i+1)),
 																	arrayCnt,
-																	(int)columnStart);
+																	columnStart);
 						}
 						else 
 						{
@@ -755,7 +755,7 @@ namespace AnalyzeBin
 						{
 							throw new EanalyzeException(Resources.MSG_ERR_41,
 														arrayCnt,
-														(int)columnStart);
+														columnStart);
 						}
 					}
 					// A nested call for the part after '.' only adds names to the shared path. The
@@ -774,7 +774,7 @@ namespace AnalyzeBin
 						throw new EanalyzeException(string.Format(Resources.MSG_ERR_37,
 																		str.Substring(0, (strIndex > str.Length) ? str.Length : strIndex+1)),
 															arrayCnt,
-															(int)columnStart);
+															columnStart);
 					}
 
 					if (str[strIndex] == '0'
@@ -795,7 +795,7 @@ namespace AnalyzeBin
 								{
 									throw new EanalyzeException(Resources.MSG_ERR_38,
 									                            arrayCnt,
-									                            (int)columnStart);
+									                            columnStart);
 								}
 								break;
 							}
@@ -829,7 +829,7 @@ namespace AnalyzeBin
 						{
 							throw new EanalyzeException(Resources.MSG_ERR_39,
 							                            arrayCnt,
-														(int)columnStart);
+														columnStart);
 						}
 						// Steps back so that, after the break, the caller's scan lands on ']' and
 						// closes the index.
@@ -841,7 +841,7 @@ namespace AnalyzeBin
 						throw new EanalyzeException(string.Format(Resources.MSG_ERR_37,
 																	str.Substring(0, (strIndex > str.Length) ? str.Length : strIndex+1)),
 																arrayCnt,
-																(int)columnStart);
+																columnStart);
 					}
 				}
 				++strIndex;
@@ -854,8 +854,7 @@ namespace AnalyzeBin
 			if (val != null)
 			{
 				// The result is parsed as a double and truncated toward zero, so 7.5 gives 7.
-				long	val2	= (long)double.Parse(val);
-				rtn				+= val2;
+				rtn				+= (long)double.Parse(val);
 			}
 			return rtn;
 		}
@@ -1034,7 +1033,7 @@ namespace AnalyzeBin
 					//バイナリーデータを取得する
 					if (data[arrayCnt].DataType.IsStructOrUnion() == false)
 					{
-						byte[]	binaryValue	= _BinData.GetBinaryValue((long)data[arrayCnt].StartIdx, data[arrayCnt].Length);
+						byte[]	binaryValue	= _BinData.GetBinaryValue(data[arrayCnt].StartIdx, data[arrayCnt].Length);
 						if (binaryValue != null)
 						{
 							data[arrayCnt].SetBinaryValue(binaryValue);

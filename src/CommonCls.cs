@@ -66,26 +66,26 @@ namespace AnalyzeBin
 		{
             // Text is first encoded as UTF-16LE. An unhandled code returns those UTF-16 bytes
             // unchanged.
-            byte[] Aaaa = Encoding.Unicode.GetBytes(inputStr);
+            byte[] bytes = Encoding.Unicode.GetBytes(inputStr);
 
 			if(code == EN_CHARACTER_CODE.EN_UTF8)
 			{
-                Aaaa = Encoding.Convert(Encoding.Unicode, Encoding.UTF8, Aaaa);
+                bytes = Encoding.Convert(Encoding.Unicode, Encoding.UTF8, bytes);
             }
 			else if (code == EN_CHARACTER_CODE.EN_SJIS)
 			{
                 // On .NET 8, code page 932 is only available once CodePagesEncodingProvider is
                 // registered; otherwise GetEncoding throws.
-                Aaaa = Encoding.Convert(Encoding.Unicode, Encoding.GetEncoding(932), Aaaa);
+                bytes = Encoding.Convert(Encoding.Unicode, Encoding.GetEncoding(932), bytes);
             }
             else if (code == EN_CHARACTER_CODE.EN_ASCII)
             {
                 // Characters outside ASCII become '?' through the ASCII encoding's replacement
                 // fallback.
-                Aaaa = Encoding.Convert(Encoding.Unicode, Encoding.ASCII, Aaaa);
+                bytes = Encoding.Convert(Encoding.Unicode, Encoding.ASCII, bytes);
             }
 
-            return Aaaa;
+            return bytes;
         }
 
         // ・フォンド情報取得 ------------------------------------------
