@@ -118,8 +118,8 @@ namespace AnalyzeBin {
 			// Makes the template lookup use this type instead of Control's style.
 			DefaultStyleKeyProperty.OverrideMetadata(typeof(CBinaryEditControl), new FrameworkPropertyMetadata(typeof(CBinaryEditControl)));
 		}
-		string _HeaderStr_1 = "+0 +1 +2 +3 +4 +5 +6 +7 +8 +9 +A +B +C +D +E +F ";
-		string _HeaderStr_2 = "0123456789ABCDEF";
+		string _BinaryHeaderStr = "+0 +1 +2 +3 +4 +5 +6 +7 +8 +9 +A +B +C +D +E +F ";
+		string _AsciiHeaderStr = "0123456789ABCDEF";
 
 		public CBinaryEditControl() {
 			// All column math uses the single character width measured in GetFontSize, so the font
@@ -246,13 +246,13 @@ namespace AnalyzeBin {
 		protected override void OnRender(DrawingContext dc) {
 			CalcSize();
 			// Byte index on the line. It is used for the text column and its header letter.
-			var carretCol = CaretColumnIndex / 3;
+			var carretCol = CaretColumnIndex / ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
 
 			if (VisibleLastLineIndex - VisibleFirstLineIndex >= 0) {
 				//ヘッダの描画
 				var parent = (Grid)this.Parent;
 				dc.DrawRectangle(_BackGroundColorBrush, null, new Rect(0, 0, parent.ActualWidth, this.ActualHeight));
-				dc.DrawText(new FormattedText(_HeaderStr_1 + _HeaderStr_2,
+				dc.DrawText(new FormattedText(_BinaryHeaderStr + _AsciiHeaderStr,
 					CultureInfo.GetCultureInfo("ja-JP"),//ロケールとか
 					FlowDirection.LeftToRight,//左－＞右
 					new Typeface(FontFamily.ToString()),//書体
@@ -264,7 +264,7 @@ namespace AnalyzeBin {
 				if (CaretPosFlag) {
 					// Repaints the caret byte's "+N " label. CaretColumnIndex is at most 45, so a
 					// 3-character substring stays inside the 48-character header.
-					dc.DrawText(new FormattedText(_HeaderStr_1.Substring(CaretColumnIndex, 3),
+					dc.DrawText(new FormattedText(_BinaryHeaderStr.Substring(CaretColumnIndex, ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE),
 					CultureInfo.GetCultureInfo("ja-JP"),//ロケールとか
 					FlowDirection.LeftToRight,//左－＞右
 					new Typeface(FontFamily.ToString()),//書体
@@ -273,7 +273,7 @@ namespace AnalyzeBin {
 					VisualTreeHelper.GetDpi(this).PixelsPerDip),
 					new Point(BinaryOffsetX + CaretColumnIndex * FontSizeWidth, 0));
 				} else {
-					dc.DrawText(new FormattedText(_HeaderStr_2.Substring(carretCol, 1),
+					dc.DrawText(new FormattedText(_AsciiHeaderStr.Substring(carretCol, 1),
 					CultureInfo.GetCultureInfo("ja-JP"),//ロケールとか
 					FlowDirection.LeftToRight,//左－＞右
 					new Typeface(FontFamily.ToString()),//書体
@@ -285,7 +285,7 @@ namespace AnalyzeBin {
 			}
 			for (Int64 line = VisibleFirstLineIndex; line <= VisibleLastLineIndex && line <= CaretLineMAX; line++) {
 				//アドレス
-				dc.DrawText(new FormattedText(string.Format("{0," + DEF_BEFORE_BYTES + ":X}", line * 16 + BinData.VirtualAddress),
+				dc.DrawText(new FormattedText(string.Format("{0," + DEF_BEFORE_BYTES + ":X}", line * ConstCls.DEF_BYTES_OF_LINE + BinData.VirtualAddress),
 						CultureInfo.GetCultureInfo("ja-JP"),//ロケールとか
 						FlowDirection.LeftToRight,//左－＞右
 						new Typeface(FontFamily.ToString()),//書体
@@ -298,9 +298,9 @@ namespace AnalyzeBin {
 				StringBuilder sb = new StringBuilder();
 				// The last line holds only BinaryCaretLastLineColumnMAX / 3 bytes. For example, a
 				// column of 12 gives 4 bytes.
-				Int32 lineCntMax = (line != CaretLineMAX) ? 16 : BinaryCaretLastLineColumnMAX / 3;
+				Int32 lineCntMax = (line != CaretLineMAX) ? ConstCls.DEF_BYTES_OF_LINE : BinaryCaretLastLineColumnMAX / ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
 				for (int cnt = 0; cnt < lineCntMax; cnt++) {
-					sb.Append(String.Format("{0:x" + 2 + "} ", BinData.GetBinData(line, cnt)));
+					sb.Append(String.Format("{0:x" + ConstCls.DEF_COLUMNES_OF_ONE_BYTE + "} ", BinData.GetBinData(line, cnt)));
 				}
 				// The last line can be empty when the data ends on a 16-byte boundary, so nothing
 				// is drawn for it.
@@ -452,32 +452,32 @@ namespace AnalyzeBin {
 				Int64 pStruct2 = data[i].StartIdx + data[i].Length * data[i].Arry_size - 1 + startOffset;
 
 				//構造体の開始と終了を計算する 
-				if (pStruct1 > VisibleLastLineIndex * 16 + 16 - 1 ||
-					pStruct2 < VisibleFirstLineIndex * 16) {
+				if (pStruct1 > VisibleLastLineIndex * ConstCls.DEF_BYTES_OF_LINE + ConstCls.DEF_BYTES_OF_LINE - 1 ||
+					pStruct2 < VisibleFirstLineIndex * ConstCls.DEF_BYTES_OF_LINE) {
 					continue;
 				}
 				Int64 y1, y2;
-				if (pStruct1 / 16 > VisibleFirstLineIndex) {
-					y1 = pStruct1 / 16;
+				if (pStruct1 / ConstCls.DEF_BYTES_OF_LINE > VisibleFirstLineIndex) {
+					y1 = pStruct1 / ConstCls.DEF_BYTES_OF_LINE;
 				} else {
 					y1 = VisibleFirstLineIndex;
 				}
-				if (pStruct2 / 16 < VisibleLastLineIndex) {
-					y2 = pStruct2 / 16;
+				if (pStruct2 / ConstCls.DEF_BYTES_OF_LINE < VisibleLastLineIndex) {
+					y2 = pStruct2 / ConstCls.DEF_BYTES_OF_LINE;
 				} else {
 					y2 = VisibleLastLineIndex;
 				}
 				for (Int64 line = y1; line <= y2; line++) {
-					Int64 x1 = line * 16;
+					Int64 x1 = line * ConstCls.DEF_BYTES_OF_LINE;
 					x1 = x1 > pStruct1 ? x1 : pStruct1;
-					Int64 x2 = line * 16 + 15;
+					Int64 x2 = line * ConstCls.DEF_BYTES_OF_LINE + 15;
 					x2 = x2 < pStruct2 ? x2 : pStruct2;
 
 					//下線を引く
-					Double xx1 = BinaryOffsetX + (x1 % 16) * FontSizeWidth * 3;
+					Double xx1 = BinaryOffsetX + (x1 % ConstCls.DEF_BYTES_OF_LINE) * FontSizeWidth * ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
 					// The underline ends after the two hex digits of the last byte, not after its
 					// trailing space.
-					Double xx2 = BinaryOffsetX + (x2 % 16) * FontSizeWidth * 3 + FontSizeWidth * 2;
+					Double xx2 = BinaryOffsetX + (x2 % ConstCls.DEF_BYTES_OF_LINE) * FontSizeWidth * ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE + FontSizeWidth * ConstCls.DEF_COLUMNES_OF_ONE_BYTE;
 					// The line sits one pixel above the bottom of the row.
 					Double yy1 = BinaryOffsetY + (line + 1 - VisibleFirstLineIndex) * FontSizeHeight - 1;
 					Double yy2 = yy1;
@@ -493,19 +493,19 @@ namespace AnalyzeBin {
 		/// <param name="dc">DrawingContext は、オブジェクトが組み立てられた最終ビジュオブジェクトを記述します言語 (XAML) などのマークアップ ファイル形式に書き出されないことによって永続化ないビジュアルを描画するために使用する描画オブジェクト コンテキストを特定する</param>
 		private void DrawSearch(DrawingContext dc) {
 			dc.PushOpacity(0.3);
-			foreach (var i in BinData.Search.Results) {
-				Int64 startLine = i.StartLine;
-				Int32 col1 = i.StartColumn * 3;
-				Int64 endLine = i.EndLine;
-				Int32 endCol = i.EndColumn + 1;
+			foreach (var result in BinData.Search.Results) {
+				Int64 startLine = result.StartLine;
+				Int32 col1 = result.StartColumn * ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
+				Int64 endLine = result.EndLine;
+				Int32 endCol = result.EndColumn + 1;
 				Int32 col2;
 				// Column 46 tells the selection drawers that the hit runs to the end of the line.
 				// Otherwise col2 is the trailing space of the end byte; for example, EndColumn 3
 				// gives 11.
-				if (endCol == 16) {
+				if (endCol == ConstCls.DEF_BYTES_OF_LINE) {
 					col2 = 46;
 				} else {
-					col2 = endCol * 3 - 1;
+					col2 = endCol * ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE - 1;
 				}
 				if (VisibleFirstLineIndex <= endLine && VisibleLastLineIndex >= startLine) {
 					DrawSelectionOfData(dc, startLine, col1, endLine, col2, _SearchBrush);
@@ -526,8 +526,8 @@ namespace AnalyzeBin {
 			Int32 col1 = 0;
 			Int64 endLine = 0;
 			Int32 col2 = 0;
-			var flag = GetSelectPositionForDrawing(SelectionLength, ref startLine, ref col1, ref endLine, ref col2);
-			if (flag == false) {
+			var hasSelection = GetSelectPositionForDrawing(SelectionLength, ref startLine, ref col1, ref endLine, ref col2);
+			if (hasSelection == false) {
 				return;
 			}
 			if (VisibleFirstLineIndex > endLine ||
@@ -620,7 +620,7 @@ namespace AnalyzeBin {
 			if ((flag & DEF_SELECT_RECT) > 0) {
 				r.Location = new Point(BinaryOffsetX, BinaryOffsetY + ((flag & DEF_SELECT_START_LINE) > 0 ? startLine + 1 : startLine) * FontSizeHeight);
 				// Full rows span all 47 hex columns.
-				r.Size = new Size(47 * FontSizeWidth, rectLinesWithoutFirstLine * FontSizeHeight);
+				r.Size = new Size(DEF_BINARY_LENGTH_OF_LINE * FontSizeWidth, rectLinesWithoutFirstLine * FontSizeHeight);
 				dc.DrawRectangle(color, null, r);
 			}
 			if ((flag & DEF_SELECT_END_LINE) > 0) {
@@ -642,8 +642,8 @@ namespace AnalyzeBin {
 		private void DrawSelectionOfAscii(DrawingContext dc, Int64 startLine, Int32 startCol, Int64 endLine, Int32 endCol, Brush color) {
 			Rect r = new Rect();
 			//データ部と比較するとき半分の列数で比較する
-			startCol = startCol / 3;
-			endCol = endCol / 3;
+			startCol = startCol / ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
+			endCol = endCol / ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
 
 			if (startLine < VisibleFirstLineIndex) {
 				startLine = VisibleFirstLineIndex;
@@ -701,7 +701,7 @@ namespace AnalyzeBin {
 				r.Location = new Point(AsciiOffsetX + startCol * FontSizeWidth, AsciiOffsetY + startLine * FontSizeHeight);
 				Int32 numColNum;
 				if (rectLines > 1) {
-					numColNum = 16 - startCol;
+					numColNum = ConstCls.DEF_BYTES_OF_LINE - startCol;
 				} else {
 					numColNum = endCol - startCol + 1;
 				}
@@ -710,7 +710,7 @@ namespace AnalyzeBin {
 			}
 			if ((flag & DEF_SELECT_RECT) > 0) {
 				r.Location = new Point(AsciiOffsetX, AsciiOffsetY + ((flag & DEF_SELECT_START_LINE) > 0 ? startLine + 1 : startLine) * FontSizeHeight);
-				r.Size = new Size(16 * FontSizeWidth, rectLinesWithoutFirstLine * FontSizeHeight);
+				r.Size = new Size(ConstCls.DEF_BYTES_OF_LINE * FontSizeWidth, rectLinesWithoutFirstLine * FontSizeHeight);
 				dc.DrawRectangle(color, null, r);
 			}
 			if ((flag & DEF_SELECT_END_LINE) > 0) {
@@ -729,13 +729,13 @@ namespace AnalyzeBin {
 			if (selecLength == 0) {
 				return false;
 			}
-			var carretPos = SelectionLineIndex * DEF_BINARY_LENGTH_OF_LINE + SelectionColumnIndex;
-			var pos = selecLength > 0 ? carretPos : carretPos + selecLength;
+			var anchorPos = SelectionLineIndex * DEF_BINARY_LENGTH_OF_LINE + SelectionColumnIndex;
+			var pos = selecLength > 0 ? anchorPos : anchorPos + selecLength;
 			var len = selecLength > 0 ? selecLength : -selecLength;
 
-			startLine = (Int64)((pos + 0) / DEF_BINARY_LENGTH_OF_LINE);
-			startCol = (Int32)((pos + 0) % DEF_BINARY_LENGTH_OF_LINE);
-			endLine = (Int64)((pos + len - 1) / DEF_BINARY_LENGTH_OF_LINE);
+			startLine = pos / DEF_BINARY_LENGTH_OF_LINE;
+			startCol = (Int32)(pos % DEF_BINARY_LENGTH_OF_LINE);
+			endLine = (pos + len - 1) / DEF_BINARY_LENGTH_OF_LINE;
 			endCol = (Int32)((pos + len - 1) % DEF_BINARY_LENGTH_OF_LINE);
 			return true;
 		}
@@ -790,7 +790,6 @@ namespace AnalyzeBin {
 		protected override void OnMouseMove(MouseEventArgs e) {
 			//デフォルト処理
 			base.OnMouseMove(e);
-			e.GetPosition(this);
 
 			//マウスドラッグ時―
 			if (_MouseDragTimer != null) {
@@ -929,15 +928,15 @@ namespace AnalyzeBin {
 		public UInt64 GetMaxBytes() {
 			// Example: with CaretLineMAX 1 and a column maximum of 12, the total is 16 + 4 = 20
 			// bytes.
-			return (UInt64)(CaretLineMAX * 16) + (UInt64)BinaryCaretLastLineColumnMAX / 3;
+			return (UInt64)(CaretLineMAX * ConstCls.DEF_BYTES_OF_LINE) + (UInt64)BinaryCaretLastLineColumnMAX / ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
 		}
 
 		/// <summary>
 		/// キャレットの行、列を変更する
 		/// </summary>
 		public void SetCaretPositionByAddress(UInt64 address) {
-			CaretLineIndex = (Int64)(address / 16);
-			CaretColumnIndex = (Int32)(address % 16) * 3;
+			CaretLineIndex = (Int64)(address / ConstCls.DEF_BYTES_OF_LINE);
+			CaretColumnIndex = (Int32)(address % ConstCls.DEF_BYTES_OF_LINE) * ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
 			if (CaretLineIndex < VisibleFirstLineIndex || CaretLineIndex > VisibleLastLineIndex) {
 				VisibleFirstLineIndex = CaretLineIndex;
 				RaiseEvent(new RoutedEventArgs(SetScrollBarPositionEvent));
@@ -948,11 +947,11 @@ namespace AnalyzeBin {
 		/// キャレットの位置をバイナリ上の数値で取得する
 		/// </summary>
 		public Int64 GetCaretPositionAsBinaryOffset() {
-			return CaretLineIndex * 16 + CaretColumnIndex / 3;
+			return CaretLineIndex * ConstCls.DEF_BYTES_OF_LINE + CaretColumnIndex / ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
 		}
 
 		public Int64 GetLineColAsBinaryOffset(Int64 line, Int32 column) {
-			return line * 16 + column / 3;
+			return line * ConstCls.DEF_BYTES_OF_LINE + column / ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
 		}
 
 		/// <summary>
@@ -1002,14 +1001,14 @@ namespace AnalyzeBin {
 				CaretLineIndex = (Int32)(currentCaretPosY / FontSizeHeight) + VisibleFirstLineIndex;
 				// Each text character is one byte, so its index times 3 gives the hex column. For
 				// example, 2.5 widths gives 7, which snaps to 6.
-				CaretColumnIndex = (Int32)((currentCaretPosX / FontSizeWidth) * 3);
+				CaretColumnIndex = (Int32)((currentCaretPosX / FontSizeWidth) * ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE);
 			}
 
 			if (CaretColumnIndex > DEF_BINARY_LAST_COLUMN_INDEX) {
 				CaretColumnIndex = DEF_BINARY_LAST_COLUMN_INDEX;
 			}
-			if (CaretColumnIndex % 3 > 0) {
-				CaretColumnIndex -= CaretColumnIndex % 3;
+			if (CaretColumnIndex % ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE > 0) {
+				CaretColumnIndex -= CaretColumnIndex % ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
 			}
 
 			if (CaretLineIndex > CaretLineMAX) {
@@ -1045,7 +1044,7 @@ namespace AnalyzeBin {
 			VisibleLinesCount = ((Int32)((ActualHeight - BinaryOffsetY) / FontSizeHeight)) +
 				((ActualHeight % FontSizeHeight) > 0 ? 1 : 0);
 			// The text column starts after 48 character widths: 47 hex columns and one gap.
-			AsciiOffsetX = (Int32)(BinaryOffsetX + 16 * 3 * FontSizeWidth);
+			AsciiOffsetX = (Int32)(BinaryOffsetX + ConstCls.DEF_BYTES_OF_LINE * ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE * FontSizeWidth);
 			AsciiOffsetY = (Int32)(FontSizeHeight);
 		}
 
@@ -1178,13 +1177,13 @@ namespace AnalyzeBin {
 				if (e.Key != Key.D0 && shiftFlag) {
 					offset = ' ';
 				}
-				input = (Byte)((Int32)(e.Key - Key.D0) + (CaretPosFlag ? (Int32)0 : (Int32)offset));
+				input = (Byte)(e.Key - Key.D0 + (CaretPosFlag ? 0 : offset));
 			}
 			//テンキー数字
 			else if (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9) {
 				// Numpad digits give their value in the hex column and their ASCII digit (0x30 +
 				// n) in the text column.
-				input = (Byte)((Int32)(e.Key - Key.NumPad0) + (CaretPosFlag ? (Int32)0 : (Int32)0x30));
+				input = (Byte)(e.Key - Key.NumPad0 + (CaretPosFlag ? 0 : 0x30));
 			}
 			//ABCDEF
 			else if (e.Key >= Key.A && e.Key <= Key.F) {
@@ -1203,7 +1202,7 @@ namespace AnalyzeBin {
 							offset = 'a';
 						}
 					}
-					input = (Byte)((Int32)(e.Key - Key.A) + (Int32)(CaretPosFlag ? (Int32)0xA : (Int32)offset));
+					input = (Byte)(e.Key - Key.A + (CaretPosFlag ? 0xA : offset));
 				}
 			}
 			//GHIJ---記号系
@@ -1219,7 +1218,7 @@ namespace AnalyzeBin {
 							offset = 'a';
 						}
 					}
-					input = (Byte)((Int32)(e.Key - Key.A) + offset);
+					input = (Byte)(e.Key - Key.A + offset);
 				} else {
 					switch (e.Key) {
 						case Key.OemMinus:
@@ -1305,7 +1304,7 @@ namespace AnalyzeBin {
 					return;
 				}
 				// Moves one byte back, wrapping to column 45 of the previous line.
-				CaretColumnIndex -= 3;
+				CaretColumnIndex -= ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
 				if (CaretColumnIndex < 0) {
 					if (CaretLineIndex > 0) {
 						CaretColumnIndex = DEF_BINARY_LAST_COLUMN_INDEX;
@@ -1434,7 +1433,7 @@ namespace AnalyzeBin {
 			// Writes one typed unit at the caret and reports it. It returns false only when the
 			// caret cannot advance afterwards.
 			Int32 inputLength = 1;
-			Int32 dataColumn = CaretColumnIndex / 3;
+			Int32 dataColumn = CaretColumnIndex / ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
 			Byte[] rawBytes;
 			if (CaretPosFlag) {
 				// Two hex digits make one byte. The first digit is written as the byte itself,
@@ -1466,10 +1465,10 @@ namespace AnalyzeBin {
 			// The offset is taken before the caret advances, so it points at the edited byte.
 			if (OverWriteMode) {
 				RaiseEvent(new ChangeDataEventArgs(ChangeDataFromBinaryEditControlEvent,
-					rawBytes, CaretLineIndex * 16 + dataColumn));
+					rawBytes, CaretLineIndex * ConstCls.DEF_BYTES_OF_LINE + dataColumn));
 			} else {
 				RaiseEvent(new ChangeDataEventArgs(DeleteDataFromBinaryEditControlEvent,
-					rawBytes, CaretLineIndex * 16 + dataColumn));
+					rawBytes, CaretLineIndex * ConstCls.DEF_BYTES_OF_LINE + dataColumn));
 			}
 			
 			if (!_InputFlag) {
@@ -1505,8 +1504,8 @@ namespace AnalyzeBin {
 			BinData.SetBinaryArray(byteArray, offset, ref lineMAX, ref colMAX, OverWriteMode);
 			if (bMoveCarret) {
 				offset += byteArray.Length;
-				CaretLineIndex = offset / 16;
-				CaretColumnIndex = ((Int32)offset % 16) * 3;
+				CaretLineIndex = offset / ConstCls.DEF_BYTES_OF_LINE;
+				CaretColumnIndex = ((Int32)offset % ConstCls.DEF_BYTES_OF_LINE) * ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
 				RaiseEvent(new RoutedEventArgs(ChangeSelectionEvent));
 			}
 			CaretLineMAX = lineMAX;
@@ -1532,7 +1531,7 @@ namespace AnalyzeBin {
 			Int64 lineMAX = 0;
 			Int32 colMAX = 0;
 			BinData.DeleteDataWithUndoRedo(
-				startLine, startCol / 3, endLine, endCol / 3, ref lineMAX, ref colMAX);
+				startLine, startCol / ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE, endLine, endCol / ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE, ref lineMAX, ref colMAX);
 
 			SetBinaryEditMember(startLine, startCol, lineMAX, colMAX);
 			// The event carries one zero byte whatever was removed, plus the offset of the first
@@ -1554,14 +1553,14 @@ namespace AnalyzeBin {
 			}
 			Int64 line = CaretLineIndex;
 			// Targets the byte before the caret, wrapping to byte 15 of the previous line.
-			Int32 col = CaretColumnIndex - 3;
+			Int32 col = CaretColumnIndex - ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
 			if (col < 0) {
 				line--;
-				col = 45;
+				col = DEF_BINARY_LAST_COLUMN_INDEX;
 			}
 			Int64 lineMAX = 0;
 			Int32 colMAX = 0;
-			BinData.DeleteDataWithUndoRedo(line, col / 3, line, col / 3, ref lineMAX, ref colMAX);
+			BinData.DeleteDataWithUndoRedo(line, col / ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE, line, col / ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE, ref lineMAX, ref colMAX);
 			SetBinaryEditMember(line, col, lineMAX, colMAX);
 			Byte[] rawBytes = new Byte[] { 0 };
 			RaiseEvent(new ChangeDataEventArgs(DeleteDataFromBinaryEditControlEvent,
@@ -1580,13 +1579,13 @@ namespace AnalyzeBin {
 			if (CaretLineIndex == CaretLineMAX && CaretColumnIndex >= BinaryCaretLastLineColumnMAX) {
 				return false;
 			}
-			Int32 next = CaretColumnIndex + 3 * upCnt;
+			Int32 next = CaretColumnIndex + ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE * upCnt;
 			// Past byte 15 the move goes through the linear offset so it wraps correctly. For
 			// example, column 45 plus 2 bytes moves to the next line, column 3.
 			if (next > DEF_BINARY_LAST_COLUMN_INDEX) {
 				Int64 addedValue = GetCaretPositionAsBinaryOffset() + upCnt;
-				CaretLineIndex = addedValue / 16;
-				CaretColumnIndex = (Int32)addedValue % 16 * 3;
+				CaretLineIndex = addedValue / ConstCls.DEF_BYTES_OF_LINE;
+				CaretColumnIndex = (Int32)addedValue % ConstCls.DEF_BYTES_OF_LINE * ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
 			} else {
 				CaretColumnIndex = next;
 			}
@@ -1599,9 +1598,8 @@ namespace AnalyzeBin {
 		/// <param name="upCnt"></param>
 		/// <returns></returns>
 		private Boolean LineUp(Int32 upCnt = 1) {
-			Boolean ret = false;
 			if (CaretLineIndex == 0) {
-				return ret;
+				return false;
 			}
 			CaretLineIndex -= upCnt;
 			return true;
@@ -1612,9 +1610,8 @@ namespace AnalyzeBin {
 		/// </summary>
 		/// <param name="downCnt"></param>
 		private Boolean LineDown(Int32 downCnt = 1) {
-			Boolean ret = false;
 			if (CaretLineIndex >= CaretLineMAX) {
-				return ret;
+				return false;
 			}
 			CaretLineIndex += downCnt;
 			//キャレットと行数が同じ時(2\行目以降)はキャレットが８上限をこえていたら後戻りする
@@ -1665,8 +1662,8 @@ namespace AnalyzeBin {
 				endIdx = startIdx + data.Length - 1;
 			}
 			//キャレットをデータの先頭に移す
-			Int64 line = startIdx / 16;
-			Int32 column = (Int32)((startIdx % 16) * 3);
+			Int64 line = startIdx / ConstCls.DEF_BYTES_OF_LINE;
+			Int32 column = (Int32)((startIdx % ConstCls.DEF_BYTES_OF_LINE) * ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE);
 			if (line > CaretLineMAX || ((line == CaretLineMAX) && (column >= BinaryCaretLastLineColumnMAX))) {
 				return;
 			}
@@ -1675,8 +1672,8 @@ namespace AnalyzeBin {
 			// The anchor goes one byte past the end, so the selection is negative, running from
 			// the end back to the caret. For example, bytes 20–23 put the caret at 1,12 and the
 			// anchor at 1,24.
-			Int64 endLine = (endIdx + 1) / 16;
-			Int32 endColumn = (Int32)(((endIdx + 1) % 16) * 3);
+			Int64 endLine = (endIdx + 1) / ConstCls.DEF_BYTES_OF_LINE;
+			Int32 endColumn = (Int32)(((endIdx + 1) % ConstCls.DEF_BYTES_OF_LINE) * ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE);
 			SelectionLength = 0;
 			SetSelection(endLine, endColumn);
 			if (CaretLineIndex < VisibleFirstLineIndex || CaretLineIndex > VisibleLastLineIndex) {
@@ -1739,15 +1736,15 @@ namespace AnalyzeBin {
 			// The caret goes one byte past the hit. When the hit ends at byte 15, that is column 0
 			// of the next line. The anchor is at the hit's start.
 			Int32 endCol = result.EndColumn + 1;
-			if (endCol == 16) {
+			if (endCol == ConstCls.DEF_BYTES_OF_LINE) {
 				CaretLineIndex = result.EndLine + 1;
 				CaretColumnIndex = 0;
 			} else {
 				CaretLineIndex = result.EndLine;
-				CaretColumnIndex = endCol * 3;
+				CaretColumnIndex = endCol * ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
 			}
 			SelectionLength = 0;
-			SetSelection(result.StartLine, result.StartColumn * 3);
+			SetSelection(result.StartLine, result.StartColumn * ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE);
 			if (result.StartLine < VisibleFirstLineIndex || result.StartLine > VisibleLastLineIndex) {
 				VisibleFirstLineIndex = result.StartLine;
 				RaiseEvent(new RoutedEventArgs(SetScrollBarPositionEvent));
@@ -1760,7 +1757,7 @@ namespace AnalyzeBin {
 		public Boolean NextSearchWord(Boolean prevReturn) {
 			Boolean ret = false;
 			if (BinData.Search.Results.Count > 0) {
-				var result = BinData.GetNextSearchWord(CaretLineIndex, CaretColumnIndex / 3, prevReturn);
+				var result = BinData.GetNextSearchWord(CaretLineIndex, CaretColumnIndex / ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE, prevReturn);
 				if (result != null) {
 					SetSelection(result);
 					InvalidateVisual();
@@ -1776,7 +1773,7 @@ namespace AnalyzeBin {
 		public Boolean PrevSearchWord() {
 			Boolean ret = false;
 			if (BinData.Search.Results.Count > 0) {
-				var result = BinData.GetPrevSearchWord(CaretLineIndex, CaretColumnIndex / 3);
+				var result = BinData.GetPrevSearchWord(CaretLineIndex, CaretColumnIndex / ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE);
 				if (result != null) {
 					SetSelection(result);
 					InvalidateVisual();
@@ -1807,7 +1804,7 @@ namespace AnalyzeBin {
 				return false;
 			}
 			// Undo records store byte columns; the caret uses byte * 3.
-			SetBinaryEditMember(und.StartLine, und.StartColumn * 3, lineMax, colMax);
+			SetBinaryEditMember(und.StartLine, und.StartColumn * ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE, lineMax, colMax);
 			SetVisibleFirstLineInVisiblePosition();
 			InvalidateVisual();
 			AfterChangeData();
@@ -1823,7 +1820,7 @@ namespace AnalyzeBin {
 			if (red == null) {
 				return false;
 			}
-			SetBinaryEditMember(red.StartLine, red.StartColumn * 3, lineMax, colMax);
+			SetBinaryEditMember(red.StartLine, red.StartColumn * ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE, lineMax, colMax);
 			SetVisibleFirstLineInVisiblePosition();
 			InvalidateVisual();
 			AfterChangeData();
@@ -1846,7 +1843,7 @@ namespace AnalyzeBin {
 			Int64 lineMax = 0;
 			Int32 colMax = 0;
 			// The selection end is inclusive, so dividing by 3 gives the last byte to cut.
-			Byte[]? curBytes = BinData.CutAndGetBinaryValue(startLine, startCol / 3, endLine, endCol / 3, ref lineMax, ref colMax);
+			Byte[]? curBytes = BinData.CutAndGetBinaryValue(startLine, startCol / ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE, endLine, endCol / ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE, ref lineMax, ref colMax);
 			if (curBytes != null) {
 				Clipboard.SetDataObject(SetClipboard(curBytes));
 			}
@@ -1882,7 +1879,7 @@ namespace AnalyzeBin {
 			var returnValue = new DataObject();
 			// The raw bytes go under the custom "byteArray" format so a paste inside this control
 			// is exact. Text in the current encoding is added for other programs.
-			returnValue.SetData("byteArray", curBytes);
+			returnValue.SetData(ConstCls.DEF_CLIPBOARD_FORMAT, curBytes);
 			//文字コードに合わせて文字列に変換しコピーする
 			switch (CaracterCode) {
 				case EN_CHARACTER_CODE.EN_UTF8:
@@ -1904,7 +1901,7 @@ namespace AnalyzeBin {
 			if (cd != null) {
 				// Raw bytes take precedence. Text is used only when they are absent, and empty
 				// text leaves the data unchanged.
-				var curBytes = (Byte[])cd.GetData("byteArray");
+				var curBytes = (Byte[])cd.GetData(ConstCls.DEF_CLIPBOARD_FORMAT);
 				if (curBytes == null) {
 					String pasteClipboard;
 					//文字コードに合わせて文字列に変換しコピーする
