@@ -129,8 +129,7 @@ namespace AnalyzeBin
             {
                 // Pads trailing rows up to structLineCount. If the layout already filled that many
                 // rows, nothing is added.
-                CInformationData cid = new CInformationData(i);
-                _InfoData.Add(cid);
+                _InfoData.Add(new CInformationData(i));
             }
         }
 
@@ -233,8 +232,7 @@ namespace AnalyzeBin
             // リストに表示させるため、配列情報の行数追加 CInformationGrid.SetDataStructInfo()
             for (long j = 0; j < cnt; j++)
             {
-                CInformationData cid = new CInformationData(lastRow + j + 1);
-                _InfoData.Add(cid);
+                _InfoData.Add(new CInformationData(lastRow + j + 1));
             }
 
             // 指定位置の情報を追加
@@ -257,8 +255,7 @@ namespace AnalyzeBin
                 // its sender. The row already selected raises no SelectionChanged, so it is not set.
                 _bOtherSelect = (this.SelectedIndex != rowCnt);
                 this.SelectedIndex = rowCnt;
-                CInformationData cid = InfoData[rowCnt];
-                this.ScrollIntoView(cid);
+                this.ScrollIntoView(InfoData[rowCnt]);
             }
         }
 
@@ -632,44 +629,44 @@ namespace AnalyzeBin
         /// <summary>
         /// 共用体を変更をする
         /// </summary>
-        /// <param name="i">変更対象の添え字</param>
+        /// <param name="rowIndex">変更対象の添え字</param>
         /// <param name="curValue">Hexで編集した値(Hex)</param>
         /// <param name="curByte">10進数で編集した値(10進数)</param>
-        private void ChangeUnionData(int i, string? curValue, byte[]? curByte)
+        private void ChangeUnionData(int rowIndex, string? curValue, byte[]? curByte)
         {
             // Hexから反映
             if (curValue != null)
 			{
                 // Hex text keeps its rightmost digits. Example: "12345678" written to a 2-byte
                 // member gives "5678". Shorter text is stored as given, without padding.
-                if (InfoData[i].Size * 2 != curValue.Length)
+                if (InfoData[rowIndex].Size * 2 != curValue.Length)
                 {
                     int size = curValue.Length;
-                    if (InfoData[i].Size * 2 < curValue.Length)
+                    if (InfoData[rowIndex].Size * 2 < curValue.Length)
                     {
                         // サイズを超えたバイト数の文字列を削除する
-                        size = (int)InfoData[i].Size * 2;
+                        size = (int)InfoData[rowIndex].Size * 2;
                     }
 
-                    InfoData[i].ValueHex = curValue.Substring(curValue.Length - size, size);
+                    InfoData[rowIndex].ValueHex = curValue.Substring(curValue.Length - size, size);
                 }
                 else
                 {
-                    InfoData[i].ValueHex = curValue;
+                    InfoData[rowIndex].ValueHex = curValue;
                 }
             }
             else if (curByte != null)
 			{
                 // Byte input keeps the leading bytes instead. Example: 4 bytes written to a 2-byte
                 // member keep bytes 0 and 1.
-                if (InfoData[i].Size < curByte.Length)
+                if (InfoData[rowIndex].Size < curByte.Length)
                 {
                     // サイズを超えたバイト数の配列を削除する
-                    InfoData[i].Value = curByte.Take((int)InfoData[i].Size).ToArray();
+                    InfoData[rowIndex].Value = curByte.Take((int)InfoData[rowIndex].Size).ToArray();
                 }
                 else
                 {
-                    InfoData[i].Value = curByte;
+                    InfoData[rowIndex].Value = curByte;
                 }
             }
         }
@@ -696,15 +693,15 @@ namespace AnalyzeBin
                 return;
             }
 
-			long curRowCnt = this.SelectedIndex;
+			int curRowCnt = this.SelectedIndex;
 			// Depth-first search. Returns null when no layout entry has this LineCnt.
-			CStructData? curData = GetData(list, _InfoData[(int)curRowCnt].LineCnt);
+			CStructData? curData = GetData(list, _InfoData[curRowCnt].LineCnt);
             if (curData == null)
             {
                 return;
             }
 
-            int index = (int)_InfoData[(int)curRowCnt].Index;
+            int index = (int)_InfoData[curRowCnt].Index;
 
             // An index outside the array leaves everything as it was.
             if(index >= curData.Arry_size)
