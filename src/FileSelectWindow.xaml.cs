@@ -126,7 +126,7 @@ namespace AnalyzeBin
                 return;
             }
             // サイズがファイルサイズを超えている場合
-            else if ( (long)_fileSize < (long)GetData().SizeRawData ) 
+            else if ( _fileSize < (long)GetData().SizeRawData ) 
             {
                 TextSizeRawData.Focus();
                 System.Windows.MessageBox.Show(Properties.Resources.MSG_ERR_12, Properties.Resources.MSG_ERR_TITLE_01);
@@ -327,9 +327,9 @@ namespace AnalyzeBin
                 }
                 if (hexFlag)
                 {
-                    if (strText.Length > 16)
+                    if (strText.Length > ConstCls.DEF_LENGTH_LONG_HEX)
                     {
-                        throw new Exception(string.Format(Properties.Resources.MSG_ERR_13, 16));
+                        throw new Exception(string.Format(Properties.Resources.MSG_ERR_13, ConstCls.DEF_LENGTH_LONG_HEX));
                     }
                     if (ulong.Parse(strText, System.Globalization.NumberStyles.HexNumber) > long.MaxValue)
                     {
@@ -338,9 +338,9 @@ namespace AnalyzeBin
                 }
                 else
                 {
-                    if (strText.Length > 19)
+                    if (strText.Length > ConstCls.DEF_LENGTH_LONG_DEC)
                     {
-                        throw new Exception(string.Format(Properties.Resources.MSG_ERR_13, 19));
+                        throw new Exception(string.Format(Properties.Resources.MSG_ERR_13, ConstCls.DEF_LENGTH_LONG_DEC));
                     }
                     if (Convert.ToUInt64(strText) > long.MaxValue)
                     {

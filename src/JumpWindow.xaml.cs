@@ -144,21 +144,21 @@ namespace AnalyzeBin
         /// </summary>
         private ulong GetDecAddressDec(bool bHex)
         {
-            ulong u = 0;
+            ulong address = 0;
 
             // 16進数
             if (bHex)
             {
                 // AllowHexSpecifier takes bare digits only, with no "0x" prefix and no surrounding
                 // spaces.
-                u = ulong.Parse(TextAddress.Text, System.Globalization.NumberStyles.AllowHexSpecifier);
+                address = ulong.Parse(TextAddress.Text, System.Globalization.NumberStyles.AllowHexSpecifier);
             }
             else
             {
-                u = Convert.ToUInt64(TextAddress.Text);
+                address = Convert.ToUInt64(TextAddress.Text);
             }
 
-            return u;
+            return address;
         }
     }
 }

@@ -284,7 +284,7 @@ namespace AnalyzeBin
 				// Width is written with DataGridLength's own text. A value that is not a plain
 				// number, such as Auto, fails double.TryParse on restore, so the column keeps its
 				// default width.
-				Properties.Settings.Default[$"SETTING_GRID_COLUMN_{i:00}"] = string.Format($"{value.DisplayIndex},{value.Width}");
+				Properties.Settings.Default[$"SETTING_GRID_COLUMN_{i:00}"] = $"{value.DisplayIndex},{value.Width}";
 			}
 
 			// This keeps the same order and fallback to 64 as the restore switch in Window_Loaded.
@@ -394,7 +394,7 @@ namespace AnalyzeBin
 		private void BinEditControl_PreviewKeyDown(object sender, KeyEventArgs e)
 		{
 			bool ctrlKey = false;
-			bool functionKey= false;
+			bool shiftKey = false;
 
 			if (((Keyboard.GetKeyStates(Key.LeftCtrl) & KeyStates.Down) == KeyStates.Down)
 				|| ((Keyboard.GetKeyStates(Key.RightCtrl) & KeyStates.Down) == KeyStates.Down))
@@ -404,7 +404,7 @@ namespace AnalyzeBin
 			if (((Keyboard.GetKeyStates(Key.LeftShift) & KeyStates.Down) == KeyStates.Down)
 				|| ((Keyboard.GetKeyStates(Key.RightShift) & KeyStates.Down) == KeyStates.Down))
 			{
-				functionKey = true;
+				shiftKey = true;
 			}
 
 			switch (e.Key)
@@ -464,7 +464,7 @@ namespace AnalyzeBin
 					break;
 
 				case Key.F3:
-					if (functionKey)
+					if (shiftKey)
 					{
 						if (!PrevSearch.IsEnabled)
 						{
@@ -777,14 +777,14 @@ namespace AnalyzeBin
 					switch (undoredo.Method)
 					{
 						case EN_EDIT_METHOD.EN_OVERWRITE_DATA:
-							informationGrid.ReGetBinaryInner(BinEditControl.BinData, undoredo.StartLine * 16 + undoredo.StartColumn, undoredo.PrevData.Length);
+							informationGrid.ReGetBinaryInner(BinEditControl.BinData, undoredo.StartLine * ConstCls.DEF_BYTES_OF_LINE + undoredo.StartColumn, undoredo.PrevData.Length);
 							break;
 
 						case EN_EDIT_METHOD.EN_INSERT_DATA:
 						// An insert or delete shifts every later byte, so the grid is refreshed
 						// from the offset onward.
 						case EN_EDIT_METHOD.EN_DELETE_DATA:
-							informationGrid.ReGetBinaryDataOrMore(BinEditControl.BinData, undoredo.StartLine * 16 + undoredo.StartColumn);
+							informationGrid.ReGetBinaryDataOrMore(BinEditControl.BinData, undoredo.StartLine * ConstCls.DEF_BYTES_OF_LINE + undoredo.StartColumn);
 							break;
 					}
 					ResizeScrollBar();
@@ -817,12 +817,12 @@ namespace AnalyzeBin
 					switch (undoredo.Method)
 					{
 						case EN_EDIT_METHOD.EN_OVERWRITE_DATA:
-							informationGrid.ReGetBinaryInner(BinEditControl.BinData, undoredo.StartLine * 16 + undoredo.StartColumn, undoredo.PrevData.Length);
+							informationGrid.ReGetBinaryInner(BinEditControl.BinData, undoredo.StartLine * ConstCls.DEF_BYTES_OF_LINE + undoredo.StartColumn, undoredo.PrevData.Length);
 							break;
 
 						case EN_EDIT_METHOD.EN_INSERT_DATA:
 						case EN_EDIT_METHOD.EN_DELETE_DATA:
-							informationGrid.ReGetBinaryDataOrMore(BinEditControl.BinData, undoredo.StartLine * 16 + undoredo.StartColumn);
+							informationGrid.ReGetBinaryDataOrMore(BinEditControl.BinData, undoredo.StartLine * ConstCls.DEF_BYTES_OF_LINE + undoredo.StartColumn);
 							break;
 					}
 					ResizeScrollBar();
@@ -857,7 +857,7 @@ namespace AnalyzeBin
 			// Addresses shown in the jump dialog include the first selection's virtual address, or
 			// 0 for a new file. With virtual address 0x1000 and 0x200 bytes, the range is 0x1000
 			// to 0x1200.
-			dlg.MinAddress = (_FileSelect.Count > 0) ? (ulong)_FileSelect[0].VirtualAddress : (ulong)0;
+			dlg.MinAddress = (_FileSelect.Count > 0) ? _FileSelect[0].VirtualAddress : 0;
 			dlg.MaxAddress = BinEditControl.GetMaxBytes() + dlg.MinAddress; // ファイルのサイズ + 仮想アドレス
 			dlg.Left = Properties.Settings.Default.SETTING_JUMP_WINDOW_LEFT;
 			dlg.Top = Properties.Settings.Default.SETTING_JUMP_WINDOW_TOP;
@@ -875,7 +875,7 @@ namespace AnalyzeBin
 			// setting.Save on closing.
 			Properties.Settings.Default.SETTING_JUMP_WINDOW_LEFT = dlg.Left;
 			Properties.Settings.Default.SETTING_JUMP_WINDOW_TOP = dlg.Top;
-			Properties.Settings.Default.SETTING_JUMP_WINDOW_CHECK = (dlg.CheckAddress.IsChecked == true) ? true : false;
+			Properties.Settings.Default.SETTING_JUMP_WINDOW_CHECK = dlg.CheckAddress.IsChecked == true;
 		}
 		#endregion イベント
 
@@ -1242,11 +1242,11 @@ namespace AnalyzeBin
 		/// </summary>
 		private void SearchWordsComboBox_KeyDown(object sender, KeyEventArgs e)
 		{
-			bool functionKey = false;
+			bool shiftKey = false;
 			if (((Keyboard.GetKeyStates(Key.LeftShift) & KeyStates.Down) == KeyStates.Down)
 				|| ((Keyboard.GetKeyStates(Key.RightShift) & KeyStates.Down) == KeyStates.Down))
 			{
-				functionKey = true;
+				shiftKey = true;
 			}
 
 			if (e.Key == Key.Enter)
@@ -1258,7 +1258,7 @@ namespace AnalyzeBin
 			{
 				if (e.Key == Key.F3)
 				{
-					if (functionKey)
+					if (shiftKey)
 					{
 						if (!PrevSearch.IsEnabled)
 						{
@@ -1379,7 +1379,7 @@ namespace AnalyzeBin
 		private void StructTextBox_PreviewKeyDown(object sender, KeyEventArgs e)
 		{
 			bool ctrlKey = false;
-			bool functionKey = false;
+			bool shiftKey = false;
 
 			if (((Keyboard.GetKeyStates(Key.LeftCtrl) & KeyStates.Down) == KeyStates.Down)
 				|| ((Keyboard.GetKeyStates(Key.RightCtrl) & KeyStates.Down) == KeyStates.Down))
@@ -1390,7 +1390,7 @@ namespace AnalyzeBin
 			if (((Keyboard.GetKeyStates(Key.LeftShift) & KeyStates.Down) == KeyStates.Down)
 			|| ((Keyboard.GetKeyStates(Key.RightShift) & KeyStates.Down) == KeyStates.Down))
 			{
-				functionKey = true;
+				shiftKey = true;
 			}
 
 			switch (e.Key)
@@ -1404,7 +1404,7 @@ namespace AnalyzeBin
 					break;
 
 				case Key.F3:
-					if (functionKey)
+					if (shiftKey)
 					{
 						if (!StructPrevSearch.IsEnabled)
 						{
@@ -1459,11 +1459,11 @@ namespace AnalyzeBin
 		/// </summary>
 		private void StructSearchWordsComboBox_KeyDown(object sender, KeyEventArgs e)
 		{
-			bool functionKey = false;
+			bool shiftKey = false;
 			if (((Keyboard.GetKeyStates(Key.LeftShift) & KeyStates.Down) == KeyStates.Down)
 				|| ((Keyboard.GetKeyStates(Key.RightShift) & KeyStates.Down) == KeyStates.Down))
 			{
-				functionKey = true;
+				shiftKey = true;
 			}
 
 			if (e.Key == Key.Enter)
@@ -1475,7 +1475,7 @@ namespace AnalyzeBin
 			{
 				if (e.Key == Key.F3)
 				{
-					if (functionKey)
+					if (shiftKey)
 					{
 						if (!StructPrevSearch.IsEnabled)
 						{
@@ -1630,11 +1630,11 @@ namespace AnalyzeBin
 
 			// Columns count characters of the hex text, three per byte ("XX "), so dividing by 3
 			// gives the byte within the line. For example, column 15 is byte 5.
-			iStratColumn /= 3;
-			iEndColumn /= 3;
+			iStratColumn /= ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
+			iEndColumn /= ConstCls.DEF_COLUMNES_OF_ONE_BYTE_AND_SPACE;
 
-			long startIdx = lStratLine * 16 + iStratColumn + baseAddress;
-			long endIdx = lEndLine * 16 + iEndColumn + baseAddress;
+			long startIdx = lStratLine * ConstCls.DEF_BYTES_OF_LINE + iStratColumn + baseAddress;
+			long endIdx = lEndLine * ConstCls.DEF_BYTES_OF_LINE + iEndColumn + baseAddress;
 
 			// The end byte is part of the selection, so the length is inclusive. For example, 0x20
 			// to 0x2F is 16 bytes.
@@ -1655,7 +1655,7 @@ namespace AnalyzeBin
 			UndoButton.IsEnabled = true;
 		}
 
-		public void BinEditControl_DeleteDataFromBinaryEditControl(object obj, RoutedEventArgs e)
+		public void BinEditControl_DeleteDataFromBinaryEditControl(object sender, RoutedEventArgs e)
 		{
 			ChangeDataEventArgs args = (ChangeDataEventArgs)e;
 			// A delete shifts later bytes, so the grid is refreshed from the start offset onward.
@@ -1666,7 +1666,7 @@ namespace AnalyzeBin
 			UndoButton.IsEnabled = true;
 		}
 
-		public void BinEditControl_ChangeOverWriteMode(object obj, RoutedEventArgs? e)
+		public void BinEditControl_ChangeOverWriteMode(object sender, RoutedEventArgs? e)
 		{
 			if (BinEditControl.OverWriteMode)
 			{
@@ -1683,26 +1683,26 @@ namespace AnalyzeBin
 		public void StructTextBox_SetCursorPosForbinData(object sender, RoutedEventArgs e)
 		{
 			SelectedMemberEventArgs args = (SelectedMemberEventArgs)e;
-			CStructData? m = null;
+			CStructData? selectedMember = null;
 			// The union selection list is passed by ref, so GetCData may replace it on the editor.
 			// With no analysis, nothing happens.
-			if (Ana?.GetCData((long)args.Line, 0, ref m, ref BinEditControl.SelectUnionList) ?? false)
+			if (Ana?.GetCData(args.Line, 0, ref selectedMember, ref BinEditControl.SelectUnionList) ?? false)
 			{
-				if (m != null)
+				if (selectedMember != null)
 				{
-					long startIdx = m.StartIdx;
+					long startIdx = selectedMember.StartIdx;
 					// The grid row's offset takes precedence over the member's start offset when
 					// the grid reports one.
-					if(informationGrid.GetOffsetByRow((int)m.LineCnt, ref startIdx))
+					if(informationGrid.GetOffsetByRow((int)selectedMember.LineCnt, ref startIdx))
 					{
 						// When the offsets differ, AllFlag is cleared before the selection is set.
-						if(startIdx != m.StartIdx) args.AllFlag = false;
+						if(startIdx != selectedMember.StartIdx) args.AllFlag = false;
 					}
-					BinEditControl.SetCursorPos(m, startIdx, args.AllFlag);
+					BinEditControl.SetCursorPos(selectedMember, startIdx, args.AllFlag);
 
 					BinScrollBar.Value = BinEditControl.VisibleFirstLineIndex;
 
-					informationGrid.SetSelectRow((int)m.LineCnt);
+					informationGrid.SetSelectRow((int)selectedMember.LineCnt);
 				}
 			}
 		}
@@ -1713,7 +1713,7 @@ namespace AnalyzeBin
 		{
 			SelectedMemberEventArgs args = (SelectedMemberEventArgs)e;
 			CStructData? selectedMember = null;
-			if (Ana?.GetCData((long)args.Line, 0, ref selectedMember, ref BinEditControl.SelectUnionList) ?? false)
+			if (Ana?.GetCData(args.Line, 0, ref selectedMember, ref BinEditControl.SelectUnionList) ?? false)
 			{
 				if (selectedMember != null)
 				{
